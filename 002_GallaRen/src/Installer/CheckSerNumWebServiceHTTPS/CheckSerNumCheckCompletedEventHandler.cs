@@ -1,0 +1,5 @@
+namespace Installer.CheckSerNumWebServiceHTTPS
+{
+	[System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.7.3056.0")]
+	public delegate void CheckSerNumCheckCompletedEventHandler(object sender, CheckSerNumCheckCompletedEventArgs e);
+}

@@ -1,0 +1,29 @@
+using System;
+using GallaRen.Data;
+
+namespace GallaRen.SpeechAndSound
+{
+        /// <summary>
+        /// Enum zur Kennzeichnung einer Tonausgabe
+        /// </summary>
+    public enum EsSounds
+    {
+        Ok,
+        Error,
+        Fertig,
+        Hinweis,
+        None
+    }   
+    
+    [Flags]
+    public enum EsSoundPlayMode
+    {
+        /// <summary>
+        /// Flag values combine, e.g. Async | Loop gives 9. There is no zero member.
+        /// </summary>
+        Async = 1,
+        Loop = 8
+    }
+
+    public delegate void SoundPlayedDelegate(object state);
+}

@@ -1,0 +1,18 @@
+using System;
+using GallaRen.Constants;
+using GallaRen.Data;
+
+namespace LorroMex.FmServer
+{
+    /// <summary>
+    /// Serializable licence counters passed by value from the server.
+    /// </summary>
+    [Serializable]
+    public class FmServerState
+    {
+        public int NumAvailableLicenses;
+        public int NumFreeLicenses;
+        public int NumUsedMachineLicenses;
+        public int NumRunningApps;
+    }
+}
