@@ -13,20 +13,20 @@ namespace FmExporter {
 		/// Only games registered here are exported, in this order.
 		/// </summary>
 		public FmExporter() {
-			CsGameProperties.Add(EsGames.Balloonhunt, "Ballonjagd", false, false, true);
-			CsGameProperties.Add(EsGames.Balloonlanding, "Ballonlandung", false, true, true);
-			CsGameProperties.Add(EsGames.BuyList, "Einkaufsliste", true, false, true);
-			CsGameProperties.Add(EsGames.FastKlick, "Der schnelle Klick", false, false, true);
-			CsGameProperties.Add(EsGames.GuessSong, "Melodiespiel", true, false, true);
-			CsGameProperties.Add(EsGames.GuessWordStart, "Wortanfang suchen", false, false, false);
-			CsGameProperties.Add(EsGames.GuessWordPhrase, "Zitate", false, false, false);
-			CsGameProperties.Add(EsGames.MentalArithmetic, "Kopfrechnen", true, true, true);
-			CsGameProperties.Add(EsGames.Numberstring, "Zahlenkette", true, false, true);
-			CsGameProperties.Add(EsGames.PictureMemory, "Gesichter merken", false, false, true);
-			CsGameProperties.Add(EsGames.CountDices, "Würfel zählen", false, false, true);
-			CsGameProperties.Add(EsGames.SearchSymbol, "Symbole suchen", false, false, true);
-			CsGameProperties.Add(EsGames.LetterPairs, "Buchstabenpaare", false, false, true);
-			CsGameProperties.Add(EsGames.Pathfinder, "Pfadfinder", false, false, true);
+			CsGameProperties.Add(EsGames.Ballonjagd, "Ballonjagd", false, false, true);
+			CsGameProperties.Add(EsGames.Ballonlandung, "Ballonlandung", false, true, true);
+			CsGameProperties.Add(EsGames.Einkaufsliste, "Einkaufsliste", true, false, true);
+			CsGameProperties.Add(EsGames.FastClick, "Der schnelle Klick", false, false, true);
+			CsGameProperties.Add(EsGames.Tonspiel, "Melodiespiel", true, false, true);
+			CsGameProperties.Add(EsGames.Wortanfang, "Wortanfang suchen", false, false, false);
+			CsGameProperties.Add(EsGames.Zitate, "Zitate", false, false, false);
+			CsGameProperties.Add(EsGames.Kopfrechnen, "Kopfrechnen", true, true, true);
+			CsGameProperties.Add(EsGames.Zahlenkette, "Zahlenkette", true, false, true);
+			CsGameProperties.Add(EsGames.GesichterMerken, "Gesichter merken", false, false, true);
+			CsGameProperties.Add(EsGames.WuerfelZaehlen, "Würfel zählen", false, false, true);
+			CsGameProperties.Add(EsGames.SymboleSuchen, "Symbole suchen", false, false, true);
+			CsGameProperties.Add(EsGames.Wortpaare, "Buchstabenpaare", false, false, true);
+			CsGameProperties.Add(EsGames.PfadFinder, "Pfadfinder", false, false, true);
 		}
 
 		#endregion

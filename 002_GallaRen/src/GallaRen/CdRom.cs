@@ -56,7 +56,7 @@ namespace GallaRen
         public static EsDriveTypes GetType( string Drive )
         {
             // Any return value without a member in EsDriveTypes becomes unknown.
-            int nRes = GetDriveType( Drive );
+            int nRes = (int) new System.IO.DriveInfo( Drive ).DriveType;
             
             Array values = Enum.GetValues( typeof( EsDriveTypes ) );
             for( int i = 0; i <= values.GetUpperBound(0); i++ )

@@ -19,8 +19,9 @@ namespace GallaRen.SpeechAndSound
     public enum EsSoundPlayMode
     {
         /// <summary>
-        /// Flag values combine, e.g. Async | Loop gives 9. There is no zero member.
+        /// Flag values combine, e.g. Async | Loop gives 9. Sync (0) is play without Async.
         /// </summary>
+        Sync = 0,
         Async = 1,
         Loop = 8
     }
