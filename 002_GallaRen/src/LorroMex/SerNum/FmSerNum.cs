@@ -119,16 +119,16 @@ namespace LorroMex.SerNum
                 string vv = this.IsVorführversion ? "Vorführversion (1 Anwender) " : "";
                 if (false == this.IsServer)
                 {
-                    ret = Append(ret, ", ", string.Format("{0}für {1} Computer", vv, this.NumComputer));
+                    ret = ret.Append(", ", string.Format("{0}für {1} Computer", vv, this.NumComputer));
                 }
                 else
                 {
                     string mehrzahl = FmEinzahlMehrzahl.Get(this.NumComputer, "Client-Lizenz", "Client-Lizenzen");
-                    ret = Append(ret, ",", string.Format("mit {0} {1}", this.NumComputer, mehrzahl));
+                    ret = ret.Append(",", string.Format("mit {0} {1}", this.NumComputer, mehrzahl));
                 }
                 if (this.HasTimeLimit)
                 {
-                    ret = Append(ret, "\r\n", "gültig bis zum " + this.TimeLimit.ToShortDateString());
+                    ret = ret.Append("\r\n", "gültig bis zum " + this.TimeLimit.ToShortDateString());
                 }
                 return ret;
             }
@@ -262,7 +262,7 @@ namespace LorroMex.SerNum
         }
         public override string ToString()
         {
-            return Append(this.LongProductString, ", ", this.LicenseAndTimeLimitDescription);
+            return this.LongProductString.Append(", ", this.LicenseAndTimeLimitDescription);
         }
 
         private void SetRandomForNonTimeLimit()
@@ -303,18 +303,6 @@ namespace LorroMex.SerNum
             return (this.PruefZiffer1 * 12 + this.PruefZiffer2 * 13 + this.PruefZiffer3 * 14 + this.PruefZiffer4 * 15 + this.PruefZiffer5 * 16 + this.NumComputer * 47) % 900;
         }
 
-        private static string Append(string s, string separator, string format, params object[] parameter)
-        {
-            if (s.Length > 0)
-            {
-                s += separator;
-            }
-            if (format == null)
-            {
-                return s;
-            }
-            return s + string.Format(format, parameter);
-        }
         private static DateTime GetDate(DateTime date)
         {
             return date.Date;

@@ -58,12 +58,20 @@ namespace GallaRen.Controls
 		}
 
         /// <summary>
+        /// resizeImage entspricht scale, das Seitenverhältnis bleibt erhalten.
+        /// </summary>
+        public static Bitmap CreateCompatibleBitmap(Control ctrl, Image bmp, bool highQuality, bool resizeImage)
+        {
+            return CreateCompatibleBitmap(ctrl, bmp, resizeImage, highQuality, false, true, false);
+        }
+
+        /// <summary>
         /// With scale off, the image keeps its own size. keepAspectRatio picks one of the fitting
         /// helpers: grow also enlarges small images to the control width, and without grow the
         /// image only shrinks. Without keepAspectRatio the image is stretched to the client area.
         /// Returns null on failure.
         /// </summary>
-        public static Bitmap CreateCompatibleBitmap(Control ctrl, Image bmp, bool scale, bool highQuality, bool disposeOldBitmap, bool keepAspectRatio, bool grow)
+        public static Bitmap CreateCompatibleBitmap(Control ctrl, Image bmp, bool scale = true, bool highQuality = true, bool disposeOldBitmap = false, bool keepAspectRatio = true, bool grow = false)
         {
             Size size;
             size = new Size(bmp.Width, bmp.Height);

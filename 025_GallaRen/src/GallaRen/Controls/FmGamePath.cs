@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Reflection;
-using Kalender;
 using LorroMex.Helper;
 using GallaRen.Data;
 

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Xml.Serialization;
 
 using LorroMex.Helper;
-using GallaRen.MainMenu;
 
 namespace GallaRen.Data
 {

@@ -1,8 +1,5 @@
 using System;
 using System.Management;
-using GallaRen.Constants;
-using GallaRen.Framework;
-using GallaRen.Strings;
 using Microsoft.Win32;
 
 namespace LorroMex.FmServer

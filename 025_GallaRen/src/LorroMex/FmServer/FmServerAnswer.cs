@@ -1,7 +1,5 @@
 using System;
-using GallaRen.Constants;
 using GallaRen.Data;
-using GallaRen.Strings;
 
 namespace LorroMex.FmServer
 {

@@ -1,5 +1,4 @@
 using System;
-using GallaRen.Strings;
 
 namespace LorroMex.FmServer
 {

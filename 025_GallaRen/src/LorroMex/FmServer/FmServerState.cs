@@ -1,5 +1,4 @@
 using System;
-using GallaRen.Constants;
 using GallaRen.Data;
 
 namespace LorroMex.FmServer

@@ -1,7 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using GallaRen.Constants;
-using GallaRen.Strings;
 
 namespace LorroMex.FmServer
 {

@@ -12,7 +12,7 @@ namespace GallaRen.Controls
     /// PictureBox that keeps a back buffer holding a scaled background plus the sprites. It updates
     /// the buffer every timer tick and copies it to the screen.
     /// </summary>
-    public class CsAnimationView_BAK : PictureBox
+    public class CsAnimationView : PictureBox
     {
         /// <summary>
         /// Komplette Bildfläche neu ausgeben, wenn eine Änderung in der Gesamtgrafik vorliegt.
@@ -99,7 +99,7 @@ namespace GallaRen.Controls
         /// </summary>
         public bool RequestRendering { get; set; } = true;
 
-        public CsAnimationView_BAK()
+        public CsAnimationView()
         {
             InitializeComponent();
 
@@ -222,11 +222,7 @@ namespace GallaRen.Controls
         {
             if (highQuality)
             {
-                g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
-                g.CompositingMode = System.Drawing.Drawing2D.CompositingMode.SourceOver;
-                g.CompositingQuality = System.Drawing.Drawing2D.CompositingQuality.HighQuality;
-                g.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
-                g.PixelOffsetMode = System.Drawing.Drawing2D.PixelOffsetMode.HighQuality;
+                g.SetHighQuality();
             }
         }
 
@@ -294,6 +290,11 @@ namespace GallaRen.Controls
         public void AddSprite(CsSprite sprite)
         {
             sprites.Add(sprite);
+        }
+
+        public System.Collections.Generic.List<T> FindAllSprites<T>() where T : CsSprite
+        {
+            return sprites.FindAll<T>();
         }
 
 
