@@ -47,7 +47,7 @@ namespace DordeNo.Tonspiel
         private CsHelpTimer timerEnde;
         private CsHelpTimer timerIncomplete;
 
-        public Tonspiel() : base(EsGames.SimonSays)
+        public Tonspiel() : base(EsGames.Tonspiel)
         {
             //
             // Required for Windows Form Designer support

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using GallaRen.Data;
-using GallaRen.Math;
 using GallaRen.Controls;
 
 namespace DordeNo.Ballonlandung {
@@ -273,7 +272,7 @@ namespace DordeNo.Ballonlandung {
       this.progressBarWindSpeed.Anchor = ((System.Windows.Forms.AnchorStyles)(resources.GetObject("progressBarWindSpeed.Anchor")));
       this.progressBarWindSpeed.BackgroundColor = System.Drawing.Color.White;
       this.progressBarWindSpeed.BackgroundImage = ((System.Drawing.Image)(resources.GetObject("progressBarWindSpeed.BackgroundImage")));
-      this.progressBarWindSpeed.BarType = GallaRen.Controls.EsProgressBarType.EsmallGradient;
+      this.progressBarWindSpeed.BarType = GallaRen.Controls.EsProgressBarType.Gradient;
       this.progressBarWindSpeed.Border3D = System.Windows.Forms.Border3DStyle.Etched;
       this.progressBarWindSpeed.BorderColor = System.Drawing.Color.Black;
       this.progressBarWindSpeed.Dock = ((System.Windows.Forms.DockStyle)(resources.GetObject("progressBarWindSpeed.Dock")));
@@ -358,7 +357,7 @@ namespace DordeNo.Ballonlandung {
       this.progressBarLandingSpeed.Anchor = ((System.Windows.Forms.AnchorStyles)(resources.GetObject("progressBarLandingSpeed.Anchor")));
       this.progressBarLandingSpeed.BackgroundColor = System.Drawing.Color.White;
       this.progressBarLandingSpeed.BackgroundImage = ((System.Drawing.Image)(resources.GetObject("progressBarLandingSpeed.BackgroundImage")));
-      this.progressBarLandingSpeed.BarType = GallaRen.Controls.EsProgressBarType.EsmallGradient;
+      this.progressBarLandingSpeed.BarType = GallaRen.Controls.EsProgressBarType.Gradient;
       this.progressBarLandingSpeed.Border3D = System.Windows.Forms.Border3DStyle.Etched;
       this.progressBarLandingSpeed.BorderColor = System.Drawing.Color.Black;
       this.progressBarLandingSpeed.Dock = ((System.Windows.Forms.DockStyle)(resources.GetObject("progressBarLandingSpeed.Dock")));

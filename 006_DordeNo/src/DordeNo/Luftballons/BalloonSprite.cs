@@ -167,7 +167,7 @@ namespace DordeNo.Luftballons
                 ((BalloonWorld)View).MinusPunkte += Resource.FehlerPunkte;
 
                 ((BalloonWorld)View).AnzahlFalschAbgeschossenBallons++;
-                CsSound.Play(Resource.ErrorSound, EsSoundPlayMode.asynchron);
+                CsSound.Play(Resource.ErrorSound, EsSoundPlayMode.Async);
             }
             else
             {
@@ -176,7 +176,7 @@ namespace DordeNo.Luftballons
                 ((BalloonWorld)View).PlusPunkte += Resource.TrefferPunkte;
 
                 ((BalloonWorld)View).AnzahlKorrektAbgeschossenBallons++;
-                CsSound.Play(Resource.PopSound, EsSoundPlayMode.asynchron);
+                CsSound.Play(Resource.PopSound, EsSoundPlayMode.Async);
             }
 
             // The score label starts centred just above the balloon and carries on with the

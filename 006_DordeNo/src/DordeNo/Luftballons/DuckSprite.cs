@@ -72,7 +72,7 @@ namespace DordeNo.Luftballons
             ((BalloonWorld)View).PunkteEnten += PointSprite.ErrorBirdPoints;
             ((BalloonWorld)View).AnzahlEnten++;
             PointSprite pointSprite = new PointSprite(View, PointSprite.ErrorBirdFrame, GetSpeedX(), GetSpeedY(), new Point((int)(Position.X + this.sourceRect.Width / 2f), (int)(Position.Y - 5)));
-            CsSound.Play(PopSoundFile, EsSoundPlayMode.asynchron);
+            CsSound.Play(PopSoundFile, EsSoundPlayMode.Async);
             // After a click the duck flies off 70 faster and animates its frames quicker.
             ChangeSpeed(3, Speed.X + 70, 0);
             AnimationFPS += 10;

@@ -3,11 +3,8 @@ using System.Drawing;
 using System.Windows.Forms;
 using GallaRen;
 using GallaRen.Data;
-using GallaRen.Status;
 using GallaRen.Controls;
-using GallaRen.Paint;
 using GallaRen.SpeechAndSound;
-using GallaRen.Dialogs;
 using LorroMex.Helper;
 
 namespace DordeNo.Luftballons
@@ -43,7 +40,7 @@ namespace DordeNo.Luftballons
         #region Constructors (1) 
 
         public Luftballons()
-            : base(EsGames.Luftballons)
+            : base(EsGames.Ballonjagd)
         {
             InitializeComponent();
 

@@ -376,12 +376,12 @@ namespace GallaRen.SpeechAndSound
             }
         }
         // ******************************************************************
-        public void AddPointerOn(Point position, int duration)
+        public void AddPointerOn(Point position, int duration = 0)
         {
             AddPointerOn(this.ParentForm, position, duration);
         }
         // ******************************************************************
-        public void AddPointerOn(Control Object, int duration)
+        public void AddPointerOn(Control Object, int duration = 0)
         {
             AddPointerOn(this.ParentForm, Object, duration);
         }
@@ -407,7 +407,7 @@ namespace GallaRen.SpeechAndSound
             this.EventQueue.Add(Entry);
         }
         // ******************************************************************
-        public void AddPointerOff(int duration)
+        public void AddPointerOff(int duration = 0)
         {
             // No form or position is needed, since an off entry only hides the pointer.
             PointerEntry Entry = new PointerEntry();
@@ -416,7 +416,7 @@ namespace GallaRen.SpeechAndSound
             this.EventQueue.Add(Entry);
         }
         // ******************************************************************
-        public void AddImageOn(string file, Point pos, int duration)
+        public void AddImageOn(string file, Point pos, int duration = 0)
         {
             ExplanationImage Entry = new ExplanationImage();
             Entry.Duration = duration;

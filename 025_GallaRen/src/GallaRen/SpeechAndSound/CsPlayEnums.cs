@@ -22,7 +22,12 @@ namespace GallaRen.SpeechAndSound
         /// Flag values combine, e.g. Async | Loop gives 9. There is no zero member.
         /// </summary>
         Async = 1,
-        Loop = 8
+        Loop = 8,
+        /// <summary>
+        /// Only for the sound queue: the wave is dropped (or stopped while playing) as soon as
+        /// another wave or silence is enqueued.
+        /// </summary>
+        DumpOnEnqueue = 16
     }
 
     public delegate void SoundPlayedDelegate(object state);

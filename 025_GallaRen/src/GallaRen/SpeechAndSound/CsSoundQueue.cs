@@ -28,6 +28,11 @@ namespace GallaRen.SpeechAndSound
 
         private static bool isPlaying = false;
 
+        /// <summary>
+        /// Mode of the wave the channel is playing now.
+        /// </summary>
+        private static EsSoundPlayMode currentMode = EsSoundPlayMode.Async;
+
         
         
         private static Queue soundQueue;
@@ -103,6 +108,7 @@ namespace GallaRen.SpeechAndSound
             if (File.Exists(wave) == false)
                 return;
 
+            DumpWaves();
             syncSoundQueue.Enqueue(new CsWave(wave,mode));
             StartPlaying();
         }
@@ -143,6 +149,7 @@ namespace GallaRen.SpeechAndSound
             if (CreateQueue() == false || errorFlag)
                 return;
 
+            DumpWaves();
             syncSoundQueue.Enqueue(new CsSilence(silenceTime));
             StartPlaying();
         }
@@ -275,10 +282,14 @@ namespace GallaRen.SpeechAndSound
                     return;
                 }
 
+                currentMode = EsSoundPlayMode.Async;
                 if (o.GetType() == typeof(CsSilence))
                     StartSilenceTimer(((CsSilence)o).Time);
                 else
+                {
+                    currentMode = ((CsWave)o).Mode;
                     CsSound.Play(soundQueueChannel, ((CsWave)o).Path, EsSoundPlayMode.Async);
+                }
 
                 // Es wird auch im SilenceMode isPlaying gesetzt, damit bei einem eventuellen
                 // Aufruf von Stop die gesamte SoundQueue gestoppt wird.
@@ -287,6 +298,28 @@ namespace GallaRen.SpeechAndSound
             catch (Exception exc)
             {
                 FmExceptionHandling.LogException(exc, "Exception in PlayNextSound!");
+            }
+        }
+
+        /// <summary>
+        /// Entfernt die Waves mit EsSoundPlayMode.DumpOnEnqueue aus der Warteschlange und beendet
+        /// ein solches, wenn es gerade gespielt wird; das Ende startet das nächste Element.
+        /// </summary>
+        private static void DumpWaves()
+        {
+            lock (syncSoundQueue.SyncRoot)
+            {
+                object[] entries = syncSoundQueue.ToArray();
+                syncSoundQueue.Clear();
+                foreach (object o in entries)
+                    if (!(o is CsWave) || (((CsWave)o).Mode & EsSoundPlayMode.DumpOnEnqueue) == 0)
+                        syncSoundQueue.Enqueue(o);
+            }
+
+            if ((currentMode & EsSoundPlayMode.DumpOnEnqueue) != 0 && !soundQueueChannel.IsFinished())
+            {
+                currentMode = EsSoundPlayMode.Async;
+                CsSound.Stop(soundQueueChannel);
             }
         }
 
