@@ -167,13 +167,13 @@ namespace GallaRen.Controls
 		public bool ShowHighscoreButton
 		{
 			get { return showHighscoreButton; }
-			set { showHighscoreButton = value; UpdateFooter(); }
+			set { showHighscoreButton = value; }
 		}
 
 		public bool ShowStatisticButton
 		{
 			get { return showStatisticButton; }
-			set { showStatisticButton = value; UpdateFooter(); }
+			set { showStatisticButton = value; }
 		}
 
 		public bool ShowLevelSelection

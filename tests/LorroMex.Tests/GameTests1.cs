@@ -1,0 +1,218 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using GallaRen;
+using GallaRen.Data;
+using Xunit;
+
+namespace LorroMex.Tests
+{
+    /// <summary>
+    /// Melodiespiel, Ballonjagd and Ballonlandung: one round each through the form's own handlers,
+    /// behind the licence check (the test sets what the check sets), reading the saved result back
+    /// from the user's data file. Needs the installed data (setup/install.sh).
+    /// </summary>
+    [Collection("Data")]
+    public class GameTests1 : IDisposable
+    {
+        private readonly string dir;
+        private readonly string userId;
+        private readonly CsApplicationConfig config;
+
+        public GameTests1()
+        {
+            dir = Path.Combine(Path.GetTempPath(), "games1-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            FmInstPath.AlternativeUserApplicationDataPath = dir;
+            // As loaded at program start; no automatic highscore dialog waits for a person.
+            config = CsApplicationConfig.Data;
+            CsApplicationConfig.Data = new CsApplicationConfig();
+            CsApplicationConfig.Data.ShowAutomaticHighscore = false;
+            CsApplicationData.Data = CsApplicationData.CreateEmptyAppDataWithDefaultUser();
+            CsUser user = new CsUser();
+            user.Name = "Tester";
+            userId = user.CreateId();
+            CsApplicationData.Data.UserCollection.Add(user);
+            CsApplicationData.Data.CurrentUserId = userId;
+            FmLicenseManager.ValidInstallation = true;
+        }
+
+        public void Dispose()
+        {
+            FmLicenseManager.ValidInstallation = false;
+            CsApplicationData.Data = null;
+            CsApplicationConfig.Data = config;
+            FmInstPath.AlternativeUserApplicationDataPath = null;
+            try { Directory.Delete(dir, true); } catch { }
+        }
+
+        #region Helpers
+        private static object Call(object o, string method, params object[] args)
+        {
+            return o.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(o, args);
+        }
+
+        private static void Click(object o, string handler)
+        {
+            Call(o, handler, null, EventArgs.Empty);
+        }
+
+        private static T Field<T>(object o, string name)
+        {
+            return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(o);
+        }
+
+        /// <summary>
+        /// Pumps messages until the condition holds or the time is up.
+        /// </summary>
+        private static bool PumpUntil(Func<bool> condition, int timeoutMs)
+        {
+            Stopwatch sw = Stopwatch.StartNew();
+            while (!condition())
+            {
+                if (sw.ElapsedMilliseconds > timeoutMs) return false;
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// The results of a game as saved in the user's data file.
+        /// </summary>
+        private CsPlayDataBase[] SavedResults(EsGames game)
+        {
+            CsApplicationData saved = CsApplicationDataSingleUser.Load(CsApplicationDataSingleUser.GetPath());
+            return saved.AllPlayData[game].PlayResults.Cast<CsPlayDataBase>().Where(r => r.UserID == userId).ToArray();
+        }
+        #endregion
+
+        [Fact]
+        public void Melodiespiel_MelodyGrowsAndWrongButtonSavesScore()
+        {
+            var form = new DordeNo.Tonspiel.Tonspiel();
+            string[] buttons = { "buttonGelb_Click", "buttonBlau_Click", "buttonRot_Click", "buttonGruen_Click" };
+            try
+            {
+                form.Show();
+                Application.DoEvents();
+
+                Click(form, "buttonStart_Click");
+                // Round 1: one tone is played, then the user repeats it.
+                while (Field<bool>(form, "Playing")) Click(form, "timerPlay_Tick");
+                int[] tones = Field<int[]>(form, "Tones");
+                Click(form, buttons[tones[0]]);
+                Assert.Equal(1, Field<int>(form, "LastTone"));
+
+                // Round 2 plays two tones; the first is repeated right, the second wrong.
+                while (Field<bool>(form, "Playing")) Click(form, "timerPlay_Tick");
+                Click(form, buttons[tones[0]]);
+                Click(form, buttons[(tones[1] + 1) % 4]);
+
+                CsPlayResultPoints result = Assert.IsType<CsPlayResultPoints>(Assert.Single(SavedResults(EsGames.Tonspiel)));
+                Assert.Equal(1, result.Points);
+            }
+            finally
+            {
+                form.Close();
+                form.Dispose();
+            }
+        }
+
+        [Fact]
+        public void Melodiespiel_StartLengthFollowsLastResult()
+        {
+            CsPlayResultPoints last = new CsPlayResultPoints(userId);
+            last.Points = 7;
+            CsApplicationData.GetGamePlayResults(EsGames.Tonspiel).Add(last);
+
+            var form = new DordeNo.Tonspiel.Tonspiel();
+            try
+            {
+                form.Show();
+                Application.DoEvents();
+                // 7 points: the melody starts with 7 / 2 = 3 tones.
+                Assert.Equal(2, Field<int>(form, "LastTone"));
+            }
+            finally
+            {
+                form.Close();
+                form.Dispose();
+            }
+        }
+
+        [Fact]
+        public void Ballonjagd_HitsAndPenaltiesAreSavedWhenTimeIsOver()
+        {
+            var form = new DordeNo.Luftballons.Luftballons();
+            try
+            {
+                form.Show();
+                Application.DoEvents();
+                Click(form, "ButtonStart_Click");
+                var world = Field<DordeNo.Luftballons.BalloonWorld>(form, "World");
+
+                foreach (var balloon in world.FindAllSprites<DordeNo.Luftballons.BalloonSprite>().Where(b => b.Color != world.ForbiddenColor).ToList())
+                    balloon.OnClick();
+                int plus = world.PlusPunkte;
+                Assert.True(plus > 0);
+
+                while (!world.FindAllSprites<DordeNo.Luftballons.BalloonSprite>().Any(b => b.Color == world.ForbiddenColor))
+                    world.CreateBalloon();
+                world.FindAllSprites<DordeNo.Luftballons.BalloonSprite>().First(b => b.Color == world.ForbiddenColor).OnClick();
+                Assert.Equal(-30, world.MinusPunkte);
+
+                world.StartDuck();
+                world.Duck.OnClick();
+                Assert.Equal(-90, world.PunkteEnten);
+                Assert.Equal(Math.Max(0, Math.Max(0, plus - 30) - 90), form.Punkte.CounterValue);
+
+                // The round ends when the countdown runs out.
+                Field<GallaRen.Controls.CsCountdownImage>(form, "Stoppuhr").MaxTime = TimeSpan.FromSeconds(1);
+                Assert.True(PumpUntil(() => SavedResults(EsGames.Ballonjagd).Length > 0, 10000));
+
+                CsPlayResultPoints result = Assert.IsType<CsPlayResultPoints>(Assert.Single(SavedResults(EsGames.Ballonjagd)));
+                Assert.Equal(form.Punkte.CounterValue, result.Points);
+            }
+            finally
+            {
+                form.Close();
+                form.Dispose();
+            }
+        }
+
+        [Fact]
+        public void Ballonlandung_BurnerAndLandingResultIsSaved()
+        {
+            var form = new DordeNo.Ballonlandung.Ballonlandung();
+            try
+            {
+                form.Show();
+                Application.DoEvents();
+                Click(form, "ButtonStart_Click");
+                var world = Field<DordeNo.Ballonlandung.BalloonWorld>(form, "AnimWorld");
+
+                // Any key fires the burner (fire frame) as long as it is held.
+                Call(form, "Ballonlandung_KeyDown", null, new KeyEventArgs(Keys.Space));
+                Assert.Equal(1, world.Balloon.Frame);
+                Call(form, "Ballonlandung_KeyUp", null, new KeyEventArgs(Keys.Space));
+                Assert.Equal(0, world.Balloon.Frame);
+
+                // Without the burner the balloon sinks: onto the pad or into the water.
+                Assert.True(PumpUntil(() => SavedResults(EsGames.Ballonlandung).Length > 0, 60000));
+                CsPlayResultPoints result = Assert.IsType<CsPlayResultPoints>(Assert.Single(SavedResults(EsGames.Ballonlandung)));
+                // A crash (water, too fast) scores as failed; only a landing on the pad can succeed.
+                if (result.Successful)
+                    Assert.True(world.Balloon.DestRect.Bottom >= world.Ziel.DestRect.Y + 10);
+            }
+            finally
+            {
+                form.Close();
+                form.Dispose();
+            }
+        }
+    }
+}
