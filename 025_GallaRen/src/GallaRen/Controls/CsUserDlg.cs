@@ -227,6 +227,11 @@ namespace GallaRen.Controls
             SpeechCollectionName = "UserDlgDescription";
             SpeechCollectionSubDir = "UserDialog";
 
+            // Begrüßung nach kurzer Verzögerung, danach die Hilfe
+            TimerStart.Tick += TimerStart_Tick;
+            TimerHelp.Tick += TimerHelp_Tick;
+            TimerStart.Start();
+
             OldUserId = CsUser.CurrentUserId;
 
             buttonStatistik.Enabled = CsApplicationConfig.Data.ShowStatisticButton;

@@ -71,6 +71,7 @@ namespace GallaRen.Controls
 			// otherwise only the default timer can close the dialog.
 			if(this.SpeechCol != null && HelpId != null)
 			{
+				TimerHelp.Tick += timerHelp_Tick;
 				TimerHelp.Enabled = true; 
 			}
 			// Registered so StopAllTimer also stops this timer; a button click then cannot be
