@@ -23,7 +23,12 @@ namespace GallaRen.SpeechAndSound
         /// </summary>
         Sync = 0,
         Async = 1,
-        Loop = 8
+        Loop = 8,
+        /// <summary>
+        /// Only for the sound queue: the wave is dropped (or stopped while playing) as soon as
+        /// another wave or silence is enqueued.
+        /// </summary>
+        DumpOnEnqueue = 16
     }
 
     public delegate void SoundPlayedDelegate(object state);
