@@ -1,13 +1,19 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Fm3Wartung;
+using GallaRen;
 using GallaRen.Controls;
+using GallaRen.Data;
 using LorroMex.Helper;
+using LorroMexStubs;
+using TalraDor;
 using Xunit;
+using Timer = System.Windows.Forms.Timer;
 
 namespace LorroMex.Tests
 {
@@ -38,6 +44,73 @@ namespace LorroMex.Tests
             form.Show();
             Application.DoEvents();
             return form;
+        }
+
+        /// <summary>Answers the next message box with "Yes" (Mono's box names its buttons in English).</summary>
+        private static Timer AnswerYes()
+        {
+            Timer timer = new Timer { Interval = 100 };
+            timer.Tick += delegate
+            {
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                {
+                    timer.Stop();
+                    box.Controls.OfType<Button>().First(b => b.Text == "Yes").PerformClick();
+                }
+            };
+            timer.Start();
+            return timer;
+        }
+
+        /// <summary>
+        /// The stand-in web server with its own folders and the connection-test page; the proxy setting
+        /// points at it while it runs, and the connection test forgets its last result.
+        /// </summary>
+        private sealed class WebStandIn : IDisposable
+        {
+            public readonly string Root = Path.Combine(Path.GetTempPath(), "wartung-web-" + Guid.NewGuid().ToString("N"));
+            private readonly StandInWebServer server;
+            private readonly bool useProxy;
+            private readonly string address;
+            private readonly int port;
+
+            public string Uploads { get { return Path.Combine(Root, "uploads"); } }
+
+            public WebStandIn()
+            {
+                Directory.CreateDirectory(Path.Combine(Root, "www", "connectionTest"));
+                File.WriteAllText(Path.Combine(Root, "www", "connectionTest", "checkConnection.htm"), "<html></html>");
+                server = new StandInWebServer(Path.Combine(Root, "www"), Uploads);
+                server.Start(0);
+                CsProxyConfig config = CsProxyConfig.Data;
+                useProxy = config.UseProxy;
+                address = config.Address;
+                port = config.Port;
+                config.UseProxy = true;
+                config.Address = "127.0.0.1";
+                config.Port = server.Port;
+                ForgetConnectionTest();
+            }
+
+            public string[] Received
+            {
+                get { return Directory.Exists(Uploads) ? Directory.GetFiles(Uploads, "*", SearchOption.AllDirectories) : new string[0]; }
+            }
+
+            private static void ForgetConnectionTest()
+            {
+                typeof(TalraDorConnectionTest).GetField("alreadyTested", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+            }
+
+            public void Dispose()
+            {
+                server.Stop();
+                CsProxyConfig.Data.UseProxy = useProxy;
+                CsProxyConfig.Data.Address = address;
+                CsProxyConfig.Data.Port = port;
+                ForgetConnectionTest();
+                Directory.Delete(Root, true);
+            }
         }
 
         [Fact]
@@ -108,6 +181,79 @@ namespace LorroMex.Tests
             finally
             {
                 Environment.SetEnvironmentVariable("PATH", oldPath);
+            }
+        }
+
+        [Fact]
+        public void LogSenden_ArrivesAtTheVendor()
+        {
+            string marker = "Wartungstest " + Guid.NewGuid().ToString("N");
+            File.AppendAllText(FmGamePath.LogFile, marker + Environment.NewLine);
+            using (WebStandIn web = new WebStandIn())
+            {
+                WartungForm form = ShowForm();
+                using (AnswerYes())
+                    Button(form, "buttonSendLog").PerformClick();
+                form.Close();
+
+                Assert.Contains(web.Received, f => File.ReadAllText(f).Contains(marker));
+            }
+        }
+
+        [Fact]
+        public void UebungsdatenSenden_ArrivesAtTheVendor()
+        {
+            string appData = CsApplicationDataSingleUser.GetPath();
+            bool existed = File.Exists(appData);
+            if (!existed)
+                Assert.True(CsApplicationDataSingleUser.Save(CsApplicationData.CreateEmptyAppDataWithDefaultUser()));
+            try
+            {
+                using (WebStandIn web = new WebStandIn())
+                {
+                    WartungForm form = ShowForm();
+                    Label status = (Label)typeof(WartungForm).GetField("labelStatus", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                    using (AnswerYes())
+                        Button(form, "buttonSendAppData").PerformClick();
+                    Pump(() => status.Text != "Die Übungsdaten werden übertragen...", 30000);
+                    form.Close();
+
+                    Assert.Equal("Datenübertragung ist abgeschlossen.", status.Text);
+                    Assert.Contains(web.Received, f => File.ReadAllBytes(f).SequenceEqual(File.ReadAllBytes(appData)));
+                }
+            }
+            finally
+            {
+                if (!existed)
+                    File.Delete(appData);
+            }
+        }
+
+        [Fact]
+        public void Fernwartung_IsEnabledOnlyWhenTheProgramIsThere()
+        {
+            string program = Path.Combine(FmInstPath.SystemAppBinPath, "Fernwartung.exe");
+            Assert.False(File.Exists(program));
+            using (new WebStandIn())
+            {
+                WartungForm without = ShowForm();
+                bool enabledWithout = Button(without, "buttonFernwartung").Enabled;
+                without.Close();
+
+                File.WriteAllText(program, string.Empty);
+                try
+                {
+                    WartungForm with = ShowForm();
+                    bool enabledWith = Button(with, "buttonFernwartung").Enabled;
+                    with.Close();
+
+                    Assert.False(enabledWithout);
+                    Assert.True(enabledWith);
+                }
+                finally
+                {
+                    File.Delete(program);
+                }
             }
         }
     }
