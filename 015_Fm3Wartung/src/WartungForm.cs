@@ -520,7 +520,10 @@ namespace Fm3Wartung
 
 		private void ButtonShowSerNum_Click( object sender, EventArgs e )
 		{
-			SerialNumberDisplayForm.Show( true );
+			using (SerialNumberDeleteForm form = new SerialNumberDeleteForm())
+			{
+				form.ShowDialog();
+			}
 		}
 
         protected override void Dispose(bool disposing)

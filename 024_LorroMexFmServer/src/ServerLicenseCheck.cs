@@ -71,7 +71,7 @@ namespace LorroMex.FmServer
             if (GallaRen.FmLicenseManager.ForceActivation)
             {
                 ServerState.SetError("Der LorroMex Server wurde noch nicht aktiviert.\r\n\r\nBitte geben Sie eine Seriennummer ein, um den LorroMex-Server zu aktivieren.");
-                NotActivatedHint.Start();
+                NoSerialNumberInfoForm.Show();
                 return false;
             }
             return true;
@@ -83,7 +83,7 @@ namespace LorroMex.FmServer
                 delegate(String serNum, string errorText)
                 {
                     ServerState.SetError("Fehler bei der Seriennummernprüfung\r\n\r\n" + errorText);
-                    FmSerNumOnlineCheckError.Show(errorText);
+                    GallaRen.Controls.CsMessageDlg.Show("Seriennummernprüfung", errorText);
                     System.Windows.Forms.Application.Exit();
                 });
         }
