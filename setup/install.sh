@@ -6,6 +6,8 @@ set -e
 repo="$(cd "$(dirname "$0")/.." && pwd)"
 root=/usr/share/LorroMex2
 mkdir -p "$root"
+# the state files folder (FmInstPath.StateFilePath: start date, counter), made by AppInstall.Install on Windows
+mkdir -p /usr/share/FStat
 cp -r "$repo/data/." "$root/"
 ln -sfn "$repo/bin/Debug" "$root/Bin"
 csharp -e 'Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@"Software\LorroMex 2").SetValue("Path", "/usr/share/LorroMex2");' > /dev/null

@@ -118,7 +118,7 @@ namespace Installer
             this.ClientSize = new Size(585, 385);
             this.Controls.Add(this.labelText);
             this.Controls.Add(this.panel2);
-LimitedAppStartExceededForm0            this.Controls.Add(this.buttonOk);
+            this.Controls.Add(this.buttonOk);
             this.CreateSpeechCollectionAndExplanation = false;
             this.Font = new Font("Microsoft Sans Serif", 8.25F);
             this.FormBorderStyle = FormBorderStyle.FixedToolWindow;

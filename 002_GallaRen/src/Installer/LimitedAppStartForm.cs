@@ -133,7 +133,8 @@ namespace Installer
             this.ClientSize = new Size(585, 385);
             this.Controls.Add(this.labelText);
             this.Controls.Add(this.panel2);
-LimitedAppStartForm0            this.Controls.Add(this.buttonOk);
+            this.Controls.Add(this.buttonCancel);
+            this.Controls.Add(this.buttonOk);
             this.CreateSpeechCollectionAndExplanation = false;
             this.Font = new Font("Microsoft Sans Serif", 8.25F);
             this.FormBorderStyle = FormBorderStyle.FixedToolWindow;
