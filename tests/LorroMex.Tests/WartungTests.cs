@@ -46,16 +46,20 @@ namespace LorroMex.Tests
             return form;
         }
 
-        /// <summary>Answers the next message box with "Yes" (Mono's box names its buttons in English).</summary>
-        private static Timer AnswerYes()
+        /// <summary>
+        /// Answers every message box while it runs: "Yes" to the questions, "OK" to the rest (here the
+        /// licence check's "Keine Lizenzdatei!", as this machine has no licence). Mono's boxes name
+        /// their buttons in English.
+        /// </summary>
+        private static Timer AnswerBoxes()
         {
             Timer timer = new Timer { Interval = 100 };
             timer.Tick += delegate
             {
                 foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
                 {
-                    timer.Stop();
-                    box.Controls.OfType<Button>().First(b => b.Text == "Yes").PerformClick();
+                    Button[] buttons = box.Controls.OfType<Button>().ToArray();
+                    (buttons.FirstOrDefault(b => b.Text == "Yes") ?? buttons.First(b => b.Text == "OK")).PerformClick();
                 }
             };
             timer.Start();
@@ -170,7 +174,7 @@ namespace LorroMex.Tests
                 Process shown = null;
                 Pump(delegate
                 {
-                    foreach (Process p in Process.GetProcessesByName("xmessage"))
+                    foreach (Process p in Process.GetProcesses().Where(x => Path.GetFileName(x.ProcessName) == "xmessage"))
                         if (File.ReadAllText("/proc/" + p.Id + "/cmdline").Contains(FmGamePath.LogFile))
                             shown = p;
                     return shown != null;
@@ -190,10 +194,10 @@ namespace LorroMex.Tests
             string marker = "Wartungstest " + Guid.NewGuid().ToString("N");
             File.AppendAllText(FmGamePath.LogFile, marker + Environment.NewLine);
             using (WebStandIn web = new WebStandIn())
+            using (AnswerBoxes())
             {
                 WartungForm form = ShowForm();
-                using (AnswerYes())
-                    Button(form, "buttonSendLog").PerformClick();
+                Button(form, "buttonSendLog").PerformClick();
                 form.Close();
 
                 Assert.Contains(web.Received, f => File.ReadAllText(f).Contains(marker));
@@ -210,11 +214,11 @@ namespace LorroMex.Tests
             try
             {
                 using (WebStandIn web = new WebStandIn())
+                using (AnswerBoxes())
                 {
                     WartungForm form = ShowForm();
                     Label status = (Label)typeof(WartungForm).GetField("labelStatus", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-                    using (AnswerYes())
-                        Button(form, "buttonSendAppData").PerformClick();
+                    Button(form, "buttonSendAppData").PerformClick();
                     Pump(() => status.Text != "Die Übungsdaten werden übertragen...", 30000);
                     form.Close();
 
@@ -235,6 +239,7 @@ namespace LorroMex.Tests
             string program = Path.Combine(FmInstPath.SystemAppBinPath, "Fernwartung.exe");
             Assert.False(File.Exists(program));
             using (new WebStandIn())
+            using (AnswerBoxes())
             {
                 WartungForm without = ShowForm();
                 bool enabledWithout = Button(without, "buttonFernwartung").Enabled;
