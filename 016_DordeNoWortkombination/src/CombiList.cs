@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Windows.Forms;
 using GallaRen.Controls;
-using LorroMex.Controls;
 using LorroMex.Helper;
 
 

@@ -9,7 +9,7 @@ namespace DordeNo.Wortkombination {
     public partial class Wortkombination : GallaRen.Controls.GallaRenGameForm {
 
         public Wortkombination()
-            : base( EsGames.Wortkombination )  {
+            : base( EsGames.Wortanfang )  {
             InitializeComponent();
 
             // Draw background without picture (Form is transparent)

@@ -126,7 +126,7 @@ public class CsTextLabel : Label {
     #region Überschriebene Methoden
 
     protected override void OnPaint(PaintEventArgs e) {
-      if(SpecialDrawMode==DrawEffect.Normal ||
+      if(SpecialDrawMode==DrawEffect.None ||
          SpecialDrawMode==DrawEffect.NoSpace ||
          SpecialDrawMode==DrawEffect.Backwards) {
         base.OnPaint (e);
@@ -185,7 +185,7 @@ public class CsTextLabel : Label {
     #region private Methoden
 
     private void PrepareText(string text, DrawEffect Effect) {
-      if(Effect==DrawEffect.Normal || Effect==DrawEffect.Mirror) {
+      if(Effect==DrawEffect.None || Effect==DrawEffect.Mirror) {
         Text=text;
         return;
       } // if

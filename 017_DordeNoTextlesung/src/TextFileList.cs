@@ -84,11 +84,11 @@ public class TextFileList: CsGameAdmin {
         DataRow Dr=Table.NewRow();
         Dr["TextFile"]=S1;
         Dr["TextType"]=1;
-        Table.Rows.Add(Dr);
+        NeueZeile(Dr,1);
         Dr=Table.NewRow();
         Dr["TextFile"]=S1;
         Dr["TextType"]=2;
-        Table.Rows.Add(Dr);
+        NeueZeile(Dr,2);
       } // if
     } // foreach
 
@@ -115,6 +115,23 @@ public class TextFileList: CsGameAdmin {
       Table.Rows.Remove(Dr);
     } // foreach
   } // Abgleich
+
+
+  /// <summary>
+  /// A new row starts unsolved at its type's level with its counts at 0, so Next can pick it and
+  /// StopTimeMeasure can add to the counts.
+  /// </summary>
+  void NeueZeile(DataRow Dr,int Level) {
+    foreach(DataColumn C in Table.Columns) {
+      if(C.DataType==typeof(int) && Dr[C] is DBNull) {
+        Dr[C]=0;
+      } // if
+    } // foreach
+
+    Dr["Level"]=Level;
+    Dr["Solved"]=false;
+    Table.Rows.Add(Dr);
+  } // NeueZeile
 
 
   #region Öffentliche Properties

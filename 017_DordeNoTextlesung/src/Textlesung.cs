@@ -1,7 +1,6 @@
 using GallaRen;
 using GallaRen.Data;
 using GallaRen.Controls;
-using GallaRen.UserDatabase;
 using GallaRen.SpeechAndSound;
 using System;
 using System.ComponentModel;
@@ -28,7 +27,7 @@ namespace DordeNo.Textlesung
         /// </summary>
         private System.ComponentModel.IContainer components;
 
-		public Textlesung() : base(EsGames.Textlesung) {
+		public Textlesung() : base(EsGames.Zitate) {
 			//
 			// Erforderlich für die Windows Form-Designerunterstützung
 			//

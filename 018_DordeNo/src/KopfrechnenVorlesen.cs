@@ -63,7 +63,7 @@ namespace DordeNo
         GallaRen.Data.CsGameLevel GameLevelWertebereich;
 
         public KopfrechnenVorlesen()
-            : base(EsGames.GE_Brarerix)
+            : base(EsGames.Kopfrechnen)
         {
             InitializeComponent();
             TimerHelp.Stop();
@@ -78,8 +78,8 @@ namespace DordeNo
         }
         void SetGameLevel()
         {
-            GameLevel = new CsGameLevel(EsGames.GE_Brarerix);
-            GameLevelWertebereich = new CsGameLevel(EsGames.GE_Brarerix);
+            GameLevel = new CsGameLevel(EsGames.Kopfrechnen);
+            GameLevelWertebereich = new CsGameLevel(EsGames.Kopfrechnen);
 
             GameLevel.AddLevel(new LevelParameter(" 3 Ziffern in 2 Minuten", false, 1, 1, 3, new TimeSpan(0, 2, 0)));
             GameLevel.AddLevel(new LevelParameter(" 5 Ziffern in 2 Minuten", false, 1, 1, 5, new TimeSpan(0, 2, 0)));
