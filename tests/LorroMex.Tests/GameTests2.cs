@@ -1,0 +1,198 @@
+using System;
+using System.Collections;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using GallaRen;
+using GallaRen.Controls;
+using GallaRen.Data;
+using Xunit;
+
+namespace LorroMex.Tests
+{
+    /// <summary>
+    /// Wortanfang suchen, Zitate, Kopfrechnen: je eine Runde durch die Handler der Form, danach
+    /// wird das gespeicherte Ergebnis gelesen.
+    /// </summary>
+    [Collection("Data")]
+    public class GameTests2
+    {
+        const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+
+        static T Field<T>(object o, string name)
+        {
+            for (Type t = o.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(name, Any | BindingFlags.DeclaredOnly);
+                if (f != null)
+                    return (T)f.GetValue(o);
+            }
+            throw new MissingFieldException(o.GetType().Name, name);
+        }
+
+        static void Handler(object form, string name)
+        {
+            form.GetType().GetMethod(name, Any).Invoke(form, new object[] { null, EventArgs.Empty });
+            Application.DoEvents();
+        }
+
+        static T Open<T>() where T : Form, new()
+        {
+            // Das setzt die Lizenzprüfung beim Programmstart
+            FmLicenseManager.ValidInstallation = true;
+            T form = new T();
+            form.Show();
+            Application.DoEvents();
+            return form;
+        }
+
+        static int Count(EsGames game)
+        {
+            CsPlayDataCollectionBase results = CsApplicationData.GetGamePlayResults(game);
+            return results == null ? 0 : results.Count;
+        }
+
+        static CsPlayDataBase LastResult(EsGames game)
+        {
+            CsPlayDataCollectionBase results = CsApplicationData.GetGamePlayResults(game);
+            return (CsPlayDataBase)results[results.Count - 1];
+        }
+
+        /// <summary>
+        /// A wrong beginning is refused, the tip unlocks when its timer fires, and the beginning
+        /// typed in lower case is accepted and ends the round with the solve time saved.
+        /// </summary>
+        [Fact]
+        public void Wortanfang_WrongThenTolerantBeginning_SavesSolveTime()
+        {
+            var form = Open<DordeNo.Wortkombination.Wortkombination>();
+            try
+            {
+                int before = Count(EsGames.Wortanfang);
+                Handler(form, "buttonNew_Click");
+                var list = Field<DordeNo.Wortkombination.CombiList>(form, "List");
+                var text = Field<TextBox>(form, "textBoxSolution");
+                Assert.Equal(list.Postfix1, Field<Label>(form, "labelPostfix1").Text);
+                Assert.False(Field<CsStdButton>(form, "buttonTip").Enabled);
+
+                text.Text = "Qxz";
+                Handler(form, "buttonTest_Click");
+                Assert.True(text.Enabled);
+                Assert.Equal(before, Count(EsGames.Wortanfang));
+
+                Handler(form, "timerTipp_Tick");
+                Assert.True(Field<CsStdButton>(form, "buttonTip").Enabled);
+
+                text.Text = list.Prefix.ToLower();
+                Application.DoEvents();
+
+                Assert.Equal(list.Prefix, text.Text);
+                Assert.False(text.Enabled);
+                Assert.Equal(before + 1, Count(EsGames.Wortanfang));
+                var result = (CsPlayResultTime)LastResult(EsGames.Wortanfang);
+                Assert.True(result.Successful);
+                Assert.True(list.Solved);
+            }
+            finally { form.Close(); }
+        }
+
+        /// <summary>
+        /// On a fresh user file Start finds the text files (rows added by Abgleich), shows one
+        /// with its level's effect, and Normal after more than 3 s saves the reading time.
+        /// </summary>
+        [Fact]
+        public void Zitate_StartOnFreshUserFile_ShowsTextAndSavesReadingTime()
+        {
+            var form = Open<DordeNo.Textlesung.Textlesung>();
+            try
+            {
+                // Neu angelegte Anwenderdatei, wie beim ersten Start nach der Installation
+                System.IO.File.Delete(DordeNo.Textlesung.TextFileList.UserAdminFile);
+                form.OnCreateUserData(CsUser.CurrentUserId);
+                int before = Count(EsGames.Zitate);
+                Handler(form, "buttonStart_Click");
+                var texte = Field<DordeNo.Textlesung.TextFileList>(form, "Texte");
+                var label = Field<DordeNo.Textlesung.CsTextLabel>(form, "labelText");
+                Assert.True(texte.Table.Rows.Count >= 2);
+                if (texte.TextType == 1)
+                {
+                    Assert.Equal(DordeNo.Textlesung.DrawEffect.NoSpace, label.SpecialDrawMode);
+                    Assert.DoesNotContain(" ", label.Text);
+                }
+                else
+                {
+                    Assert.Equal(DordeNo.Textlesung.DrawEffect.Backwards, label.SpecialDrawMode);
+                    Assert.NotEqual(label.OutText, label.Text);
+                }
+
+                System.Threading.Thread.Sleep(3200);
+                Handler(form, "buttonNormal_Click");
+
+                Assert.Equal(DordeNo.Textlesung.DrawEffect.None, label.SpecialDrawMode);
+                Assert.Equal(before + 1, Count(EsGames.Zitate));
+                var result = (CsPlayResultTime)LastResult(EsGames.Zitate);
+                Assert.True(result.Successful);
+                Assert.True(result.Time >= 3);
+                Assert.True(texte.Solved);
+            }
+            finally { form.Close(); }
+        }
+
+        /// <summary>
+        /// Three numbers are read in the chosen range; a wrong sum shows the numbers read and saves
+        /// an unsuccessful result without points.
+        /// </summary>
+        [Fact]
+        public void Kopfrechnen_WrongSum_ShowsNumbersReadAndSavesFailure()
+        {
+            var form = Open<DordeNo.KopfrechnenVorlesen>();
+            string shown = null;
+            var timer = new Timer { Interval = 200 };
+            timer.Tick += delegate
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    if (f is DordeNo.ErgebnisAbfrageForm)
+                    {
+                        Field<TextBox>(f, "textBoxErgebnis").Text = (Field<int>(form, "Summe") + 1).ToString();
+                        Handler(f, "buttonOk_Click");
+                    }
+                    else if (f is DordeNo.ErgebnisAnzeigeForm)
+                    {
+                        shown = Field<Label>(f, "labelZahlen").Text;
+                        Handler(f, "buttonOk_Click");
+                    }
+                }
+            };
+            try
+            {
+                int before = Count(EsGames.Kopfrechnen);
+                var level = Field<CsGameLevel>(form, "GameLevel");
+                level.CurrentLevel = level.GetLevelParameter(0);
+                var bereich = Field<CsGameLevel>(form, "GameLevelWertebereich");
+                bereich.CurrentLevel = bereich.GetLevelParameter(1);
+
+                Handler(form, "buttonStart_Click");
+                Handler(form, "buttonWeiter_Click");
+                timer.Start();
+                Handler(form, "buttonWeiter_Click");
+                timer.Stop();
+
+                var zahlen = Field<ArrayList>(form, "VorgeleseneZahlen").Cast<int>().ToList();
+                Assert.Equal(3, zahlen.Count);
+                Assert.All(zahlen, z => Assert.InRange(z, 1, 20));
+                Assert.Equal(string.Join(" + ", zahlen) + " = " + zahlen.Sum(), shown);
+                Assert.Equal(before + 1, Count(EsGames.Kopfrechnen));
+                var result = (CsPlayResultPoints)LastResult(EsGames.Kopfrechnen);
+                Assert.False(result.Successful);
+                Assert.Equal(0, result.Points);
+                Assert.Equal(0, result.Level);
+            }
+            finally
+            {
+                timer.Dispose();
+                form.Close();
+            }
+        }
+    }
+}
