@@ -44,8 +44,8 @@ namespace DordeNo
             {
                 try
                 {
-                    // The level of the drawn file is written into level through the ref parameter.
-                    FilePath = FileCollection.GetRandomFile(MinLevel, MaxLevel, DuplicatesAllowed, ref level);
+                    // The level of the drawn file is written into level through the out parameter.
+                    FilePath = FileCollection.GetRandomFile(MinLevel, MaxLevel, DuplicatesAllowed, out level);
                     string name = Path.GetFileNameWithoutExtension(FilePath);
                     // The pip count is the text before the first hyphen, e.g. "7-a.png" gives 7; a
                     // name without a number throws and another file is drawn.

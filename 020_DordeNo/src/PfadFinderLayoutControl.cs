@@ -186,7 +186,7 @@ namespace DordeNo
             {
                 // richtig geklickt
                 Field.ShowState = FieldShowState.KorrektGeklickt;
-                snd = GallaRen.SpeechAndSound.EsSounds.Champignon;
+                snd = GallaRen.SpeechAndSound.EsSounds.Ok;
                 // The node is moved from TestPath to InputPath, so InputPath always holds the
                 // solved prefix of DefaultPath in order.
                 this.InputPath.Add(this.TestPath[0]);
@@ -203,7 +203,7 @@ namespace DordeNo
                 Field.ShowState = FieldShowState.FalschGeklickt;
                 this.timerFehlerAbschalten.Start();
 
-                snd = GallaRen.SpeechAndSound.EsSounds.Beep;
+                snd = GallaRen.SpeechAndSound.EsSounds.Error;
             }
 
             this.Invalidate();
