@@ -55,42 +55,41 @@ namespace DordeNo
             // 
             this.pictureBoxWürfel.BackColor = Color.Transparent;
             this.pictureBoxWürfel.BackgroundImageLayout = ImageLayout.Zoom;
-            this.pictureBoxWürfel.Location = new Point(20, 80);
-            this.pictureBoxWürfel.Size = new Size(800, 560);
+            this.pictureBoxWürfel.Location = new Point(10, 58);
+            this.pictureBoxWürfel.Size = new Size(620, 457);
             // 
             // textBoxAnzahl
             // 
             this.textBoxAnzahl.Enabled = false;
             this.textBoxAnzahl.Font = new Font("Microsoft Sans Serif", 20F);
-            this.textBoxAnzahl.Location = new Point(840, 220);
-            this.textBoxAnzahl.Size = new Size(150, 38);
+            this.textBoxAnzahl.Location = new Point(645, 180);
+            this.textBoxAnzahl.Size = new Size(135, 38);
             // 
             // buttonStart
             // 
-            this.buttonStart.Location = new Point(840, 100);
-            this.buttonStart.Size = new Size(150, 45);
+            this.buttonStart.Location = new Point(645, 70);
+            this.buttonStart.Size = new Size(135, 45);
             this.buttonStart.Text = "Start";
             this.buttonStart.Click += new EventHandler(this.buttonStart_Click);
             // 
             // buttonPrüfen
             // 
             this.buttonPrüfen.Enabled = false;
-            this.buttonPrüfen.Location = new Point(840, 280);
-            this.buttonPrüfen.Size = new Size(150, 45);
+            this.buttonPrüfen.Location = new Point(645, 235);
+            this.buttonPrüfen.Size = new Size(135, 45);
             this.buttonPrüfen.Text = "Prüfen";
             this.buttonPrüfen.Click += new EventHandler(this.buttonPrüfen_Click);
             // 
             // buttonEnde
             // 
-            this.buttonEnde.Location = new Point(840, 590);
-            this.buttonEnde.Size = new Size(150, 45);
+            this.buttonEnde.Location = new Point(645, 465);
+            this.buttonEnde.Size = new Size(135, 45);
             this.buttonEnde.Text = "Ende";
             this.buttonEnde.Click += new EventHandler(this.buttonEnde_Click);
             // 
             // WuerfelZaehlen
             // 
             this.AcceptButton = this.buttonPrüfen;
-            this.ClientSize = new Size(1010, 720);
             this.Controls.Add(this.pictureBoxWürfel);
             this.Controls.Add(this.textBoxAnzahl);
             this.Controls.Add(this.buttonStart);

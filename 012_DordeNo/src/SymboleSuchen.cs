@@ -50,41 +50,40 @@ namespace DordeNo
             // panelVorlage
             // 
             this.panelVorlage.BackColor = Color.Transparent;
-            this.panelVorlage.Location = new Point(840, 220);
-            this.panelVorlage.Size = new Size(150, 150);
+            this.panelVorlage.Location = new Point(645, 180);
+            this.panelVorlage.Size = new Size(135, 135);
             // 
             // LayoutPanel
             // 
             this.LayoutPanel.BackColor = Color.Transparent;
-            this.LayoutPanel.Location = new Point(20, 80);
-            this.LayoutPanel.Size = new Size(800, 560);
+            this.LayoutPanel.Location = new Point(10, 58);
+            this.LayoutPanel.Size = new Size(620, 457);
             this.LayoutPanel.LayoutMode = PanelLayoutMode.FixedCenter;
             // 
             // buttonStart
             // 
-            this.buttonStart.Location = new Point(840, 100);
-            this.buttonStart.Size = new Size(150, 45);
+            this.buttonStart.Location = new Point(645, 70);
+            this.buttonStart.Size = new Size(135, 45);
             this.buttonStart.Text = "Start";
             this.buttonStart.Click += new EventHandler(this.buttonStart_Click);
             // 
             // buttonFertig
             // 
             this.buttonFertig.Enabled = false;
-            this.buttonFertig.Location = new Point(840, 160);
-            this.buttonFertig.Size = new Size(150, 45);
+            this.buttonFertig.Location = new Point(645, 125);
+            this.buttonFertig.Size = new Size(135, 45);
             this.buttonFertig.Text = "Fertig";
             this.buttonFertig.Click += new EventHandler(this.buttonFertig_Click);
             // 
             // buttonEnde
             // 
-            this.buttonEnde.Location = new Point(840, 590);
-            this.buttonEnde.Size = new Size(150, 45);
+            this.buttonEnde.Location = new Point(645, 465);
+            this.buttonEnde.Size = new Size(135, 45);
             this.buttonEnde.Text = "Ende";
             this.buttonEnde.Click += new EventHandler(this.buttonEnde_Click);
             // 
             // SymboleSuchen
             // 
-            this.ClientSize = new Size(1010, 720);
             this.Controls.Add(this.panelVorlage);
             this.Controls.Add(this.LayoutPanel);
             this.Controls.Add(this.buttonStart);

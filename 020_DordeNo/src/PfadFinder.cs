@@ -63,8 +63,8 @@ namespace DordeNo
             // LayoutPanel
             // 
             this.LayoutPanel.BackColor = Color.Transparent;
-            this.LayoutPanel.Location = new Point(20, 80);
-            this.LayoutPanel.Size = new Size(800, 560);
+            this.LayoutPanel.Location = new Point(10, 58);
+            this.LayoutPanel.Size = new Size(620, 457);
             this.LayoutPanel.LayoutMode = PanelLayoutMode.FixedCenter;
             this.LayoutPanel.XGap = 0;
             this.LayoutPanel.YGap = 0;
@@ -72,28 +72,27 @@ namespace DordeNo
             // 
             // buttonStart
             // 
-            this.buttonStart.Location = new Point(840, 100);
-            this.buttonStart.Size = new Size(150, 45);
+            this.buttonStart.Location = new Point(645, 70);
+            this.buttonStart.Size = new Size(135, 45);
             this.buttonStart.Text = "Start";
             this.buttonStart.Click += new EventHandler(this.buttonStart_Click);
             // 
             // buttonLos
             // 
-            this.buttonLos.Location = new Point(840, 160);
-            this.buttonLos.Size = new Size(150, 45);
+            this.buttonLos.Location = new Point(645, 125);
+            this.buttonLos.Size = new Size(135, 45);
             this.buttonLos.Text = "Los";
             this.buttonLos.Click += new EventHandler(this.buttonLos_Click);
             // 
             // buttonEnde
             // 
-            this.buttonEnde.Location = new Point(840, 590);
-            this.buttonEnde.Size = new Size(150, 45);
+            this.buttonEnde.Location = new Point(645, 465);
+            this.buttonEnde.Size = new Size(135, 45);
             this.buttonEnde.Text = "Ende";
             this.buttonEnde.Click += new EventHandler(this.buttonEnde_Click);
             // 
             // PfadFinder
             // 
-            this.ClientSize = new Size(1010, 720);
             this.Controls.Add(this.LayoutPanel);
             this.Controls.Add(this.buttonStart);
             this.Controls.Add(this.buttonLos);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -15,9 +16,39 @@ namespace LorroMex.Tests
     /// danach wird das gespeicherte Ergebnis gelesen.
     /// </summary>
     [Collection("Data")]
-    public class GameTests3
+    public class GameTests3 : IDisposable
     {
         const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+        private readonly string dir;
+        private readonly string userId;
+        private readonly CsApplicationConfig config;
+
+        public GameTests3()
+        {
+            dir = Path.Combine(Path.GetTempPath(), "games3-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            FmInstPath.AlternativeUserApplicationDataPath = dir;
+            config = CsApplicationConfig.Data;
+            CsApplicationConfig.Data = new CsApplicationConfig();
+            CsApplicationConfig.Data.ShowAutomaticHighscore = false;
+            CsApplicationData.Data = CsApplicationData.CreateEmptyAppDataWithDefaultUser();
+            CsUser user = new CsUser();
+            user.Name = "Tester";
+            userId = user.CreateId();
+            CsApplicationData.Data.UserCollection.Add(user);
+            CsApplicationData.Data.CurrentUserId = userId;
+            // Das setzt die Lizenzprüfung beim Programmstart
+            FmLicenseManager.ValidInstallation = true;
+        }
+
+        public void Dispose()
+        {
+            FmLicenseManager.ValidInstallation = false;
+            CsApplicationData.Data = null;
+            CsApplicationConfig.Data = config;
+            FmInstPath.AlternativeUserApplicationDataPath = null;
+            try { Directory.Delete(dir, true); } catch { }
+        }
 
         static object Field(object o, string name)
         {
@@ -38,24 +69,25 @@ namespace LorroMex.Tests
 
         static T Open<T>() where T : Form, new()
         {
-            // Das setzt die Lizenzprüfung beim Programmstart
-            FmLicenseManager.ValidInstallation = true;
             T form = new T();
             form.Show();
             Application.DoEvents();
             return form;
         }
 
-        static CsPlayDataBase LastResult(EsGames game)
+        static void Close(Form form)
         {
-            CsPlayDataCollectionBase results = CsApplicationData.GetGamePlayResults(game);
-            return (CsPlayDataBase)results[results.Count - 1];
+            form.Close();
+            form.Dispose();
         }
 
-        static int Count(EsGames game)
+        /// <summary>
+        /// Die Ergebnisse eines Spiels, wie sie in der Datei des Anwenders gespeichert sind.
+        /// </summary>
+        private CsPlayDataBase[] SavedResults(EsGames game)
         {
-            CsPlayDataCollectionBase results = CsApplicationData.GetGamePlayResults(game);
-            return results == null ? 0 : results.Count;
+            CsApplicationData saved = CsApplicationDataSingleUser.Load(CsApplicationDataSingleUser.GetPath());
+            return saved.AllPlayData[game].PlayResults.Cast<CsPlayDataBase>().Where(r => r.UserID == userId).ToArray();
         }
 
         /// <summary>
@@ -68,7 +100,6 @@ namespace LorroMex.Tests
             var form = Open<DordeNo.Wortpaare>();
             try
             {
-                int before = Count(EsGames.Wortpaare);
                 var level = (CsGameLevel)Field(form, "GameLevel");
                 level.CurrentLevel = level.GetLevelParameter(1);
                 Handler(form, "buttonStart_Click");
@@ -79,14 +110,13 @@ namespace LorroMex.Tests
                 Click(elems.First(c => !((IsMusterElement)c).IsClickOk));
                 Handler(form, "buttonFertig_Click");
 
-                Assert.Equal(before + 1, Count(EsGames.Wortpaare));
-                var result = (CsPlayResultPoints)LastResult(EsGames.Wortpaare);
+                var result = Assert.IsType<CsPlayResultPoints>(Assert.Single(SavedResults(EsGames.Wortpaare)));
                 Assert.True(result.Successful);
                 Assert.Equal(1, result.Level);
                 Assert.True(result.Points > 0);
                 Assert.Equal(1, level.CurrentLevel.Level);
             }
-            finally { form.Close(); }
+            finally { Close(form); }
         }
 
         /// <summary>A wrong count is refused and nothing is saved; the right one saves the result.</summary>
@@ -96,23 +126,21 @@ namespace LorroMex.Tests
             var form = Open<DordeNo.WuerfelZaehlen>();
             try
             {
-                int before = Count(EsGames.WuerfelZaehlen);
                 Handler(form, "buttonStart_Click");
                 int augen = (int)Field(Field(form, "Aufgabe"), "result");
                 var eingabe = (TextBox)Field(form, "textBoxAnzahl");
 
                 eingabe.Text = (augen + 1).ToString();
                 Handler(form, "buttonPrüfen_Click");
-                Assert.Equal(before, Count(EsGames.WuerfelZaehlen));
+                Assert.Empty(CsApplicationData.GetGamePlayResults(EsGames.WuerfelZaehlen));
 
                 eingabe.Text = augen.ToString();
                 Handler(form, "buttonPrüfen_Click");
-                Assert.Equal(before + 1, Count(EsGames.WuerfelZaehlen));
-                var result = (CsPlayResultTime)LastResult(EsGames.WuerfelZaehlen);
+                var result = Assert.IsType<CsPlayResultTime>(Assert.Single(SavedResults(EsGames.WuerfelZaehlen)));
                 Assert.False(result.Successful);
                 Assert.False(eingabe.Enabled);
             }
-            finally { form.Close(); }
+            finally { Close(form); }
         }
 
         /// <summary>
@@ -125,7 +153,6 @@ namespace LorroMex.Tests
             var form = Open<DordeNo.SymboleSuchen>();
             try
             {
-                int before = Count(EsGames.SymboleSuchen);
                 var level = (CsGameLevel)Field(form, "GameLevel");
                 level.CurrentLevel = level.GetLevelParameter(0);
                 Handler(form, "buttonStart_Click");
@@ -136,13 +163,12 @@ namespace LorroMex.Tests
                     Click(c.Controls[0]);
                 Handler(form, "buttonFertig_Click");
 
-                Assert.Equal(before + 1, Count(EsGames.SymboleSuchen));
-                var result = (CsPlayResultPoints)LastResult(EsGames.SymboleSuchen);
+                var result = Assert.IsType<CsPlayResultPoints>(Assert.Single(SavedResults(EsGames.SymboleSuchen)));
                 Assert.True(result.Successful);
                 Assert.Equal(0, result.Level);
                 Assert.Equal(1, level.CurrentLevel.Level);
             }
-            finally { form.Close(); }
+            finally { Close(form); }
         }
 
         /// <summary>
@@ -155,7 +181,6 @@ namespace LorroMex.Tests
             var form = Open<DordeNo.PfadFinder>();
             try
             {
-                int before = Count(EsGames.PfadFinder);
                 Handler(form, "buttonStart_Click");
                 var layout = (DordeNo.PfadFinderLayoutControl)Field(form, "LayoutPanel");
                 ArrayList path = layout.DefaultPath;
@@ -166,12 +191,11 @@ namespace LorroMex.Tests
                     Click(layout.Controls[node]);
 
                 Assert.Equal(1, layout.NumErrors);
-                Assert.Equal(before + 1, Count(EsGames.PfadFinder));
-                var result = (CsPlayResultPoints)LastResult(EsGames.PfadFinder);
+                var result = Assert.IsType<CsPlayResultPoints>(Assert.Single(SavedResults(EsGames.PfadFinder)));
                 Assert.True(result.Points > 0);
                 Assert.Equal("ErgebnisAnzeigen", Field(form, "gameState").ToString());
             }
-            finally { form.Close(); }
+            finally { Close(form); }
         }
     }
 }
