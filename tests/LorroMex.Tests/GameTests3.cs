@@ -119,6 +119,27 @@ namespace LorroMex.Tests
             finally { Close(form); }
         }
 
+        /// <summary>
+        /// Opened again by the same user (no user change), the game resumes the level of the last
+        /// result instead of computing from errors it has not counted yet.
+        /// </summary>
+        [Fact]
+        public void Wortpaare_ReopenedBySameUser_ResumesLastLevel()
+        {
+            CsPlayResultPoints last = new CsPlayResultPoints(userId);
+            last.Level = 2;
+            last.Points = 100;
+            CsApplicationData.GetGamePlayResults(EsGames.Wortpaare).Add(last);
+            Close(Open<DordeNo.Wortpaare>());
+
+            var form = Open<DordeNo.Wortpaare>();
+            try
+            {
+                Assert.Equal(2, ((CsGameLevel)Field(form, "GameLevel")).CurrentLevel.Level);
+            }
+            finally { Close(form); }
+        }
+
         /// <summary>A wrong count is refused and nothing is saved; the right one saves the result.</summary>
         [Fact]
         public void WuerfelZaehlen_WrongThenRightCount_SavesOneUnsuccessfulResult()
