@@ -133,6 +133,56 @@ namespace LorroMex.Tests
         }
 
         [Fact]
+        public void NewerVersionThatDoesNotFitTheInstalledOneIsNotPossible()
+        {
+            int local = VersionsInfoLocal.Read().VersionsNummer;
+            using (new StandIn(Entry(local + 10, local + 5, "9.9.9", SetupUrl, null)))
+            {
+                CheckUpdateResults result;
+                Assert.Null(UpdateCheck.FindMatchingUpdate(null, out result));
+                Assert.Equal(CheckUpdateResults.UpdateNotPossible, result);
+            }
+        }
+
+        [Fact]
+        public void SpecialUpdateKeyIsComparedWithoutCaseAndOuterBlanks()
+        {
+            int local = VersionsInfoLocal.Read().VersionsNummer;
+            using (new StandIn(Entry(local + 10, local, "normal", SetupUrl, null) + Entry(local + 20, 0, "spezial", SetupUrl, "geheim")))
+            {
+                CheckUpdateResults result;
+                Assert.Equal("spezial", UpdateCheck.FindMatchingUpdate(" GeHeim ", out result).VersionsText);
+                Assert.Equal("normal", UpdateCheck.FindMatchingUpdate(null, out result).VersionsText);
+            }
+        }
+
+        [Fact]
+        public void DownloadOfAMissingFileShowsAnErrorAndStartsNothing()
+        {
+            int local = VersionsInfoLocal.Read().VersionsNummer;
+            using (new StandIn(""))
+            {
+                WebVersionsInfo update = new WebVersionsInfo { Id = local + 10, DownloadUrl = "http://www.update-host.example/update/Fehlt.exe" };
+                string message = null;
+                bool started;
+                using (Watch(() =>
+                {
+                    Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => !(f is TalraDor.Download.DownloadForm));
+                    if (box == null)
+                        return false;
+                    message = box.GetType().Name;
+                    box.Close();
+                    return true;
+                }))
+                    started = UpdateDownloader.DownloadAndRun(update);
+
+                Assert.False(started);
+                Assert.Contains("MessageBox", message);
+                Assert.False(File.Exists(Path.Combine(Path.GetTempPath(), "Fehlt.exe")));
+            }
+        }
+
+        [Fact]
         public void BackgroundCheckRaisesUpdateFoundForNewerVersion()
         {
             int local = VersionsInfoLocal.Read().VersionsNummer;
