@@ -70,6 +70,20 @@ namespace LorroMex.Tests
         }
 
         [Fact]
+        public void SerialInputDialogChecksTheEntryAndKeepsActivationDisabled()
+        {
+            using (SerialNumberInputForm form = new SerialNumberInputForm(null))
+            {
+                form.Show();
+                FmSerNumInputControl input = (FmSerNumInputControl)Find(form, "serNumInputControl");
+                input.SerNumLongText = OtherProductSerial();
+                Assert.Equal("Dies ist keine Seriennummer für 'LorroMex 2'.\r\nBitte korrigieren Sie Ihre Eingabe", Find(input, "labelError").Text);
+                Assert.False(Find(form, "buttonActivate").Enabled);
+                form.Close();
+            }
+        }
+
+        [Fact]
         public void OnlineCheckAgainstStandInIsRefusedWithTheServiceText()
         {
             string serNum = OtherProductSerial();

@@ -67,7 +67,7 @@ namespace LorroMex.SerNum
 
         private void SerNumTextBox_TextChanged(object sender, EventArgs e)
         {
-            var text = this.serNumTextBox.Text;
+            var text = this.SerNumText;
             // Setting Text raises TextChanged again, so the check runs on the second pass with the
             // spaces removed.
             if (this.SerNumText.Contains(" "))
@@ -133,11 +133,12 @@ namespace LorroMex.SerNum
         }
 
         /// <summary>
-        /// Raw characters only, since the mask excludes prompts and literals.
+        /// Raw characters only, read from the mask provider: under Mono, Text still holds the
+        /// literals while TextChanged is raised.
         /// </summary>
         public string SerNumText
         {
-            get { return this.serNumTextBox.Text; }
+            get { return this.serNumTextBox.MaskedTextProvider.ToString(false, false); }
             set { this.serNumTextBox.Text = value; }
         }
 
