@@ -1,4 +1,5 @@
 using GallaRen;
+using GallaRen.Controls;
 using GallaRen.Remoting;
 using LorroMex.SerNum;
 using Installer;
@@ -83,7 +84,7 @@ namespace LorroMex.FmServer
                 delegate(String serNum, string errorText)
                 {
                     ServerState.SetError("Fehler bei der Seriennummernprüfung\r\n\r\n" + errorText);
-                    GallaRen.Controls.CsMessageDlg.Show("Seriennummernprüfung", errorText);
+                    CsMessageDlg.Show("Fehler bei der Seriennummernprüfung", errorText);
                     System.Windows.Forms.Application.Exit();
                 });
         }
