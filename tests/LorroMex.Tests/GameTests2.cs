@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -15,9 +16,37 @@ namespace LorroMex.Tests
     /// wird das gespeicherte Ergebnis gelesen.
     /// </summary>
     [Collection("Data")]
-    public class GameTests2
+    public class GameTests2 : IDisposable
     {
         const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+        private readonly string dir;
+        private readonly CsApplicationConfig config;
+
+        public GameTests2()
+        {
+            dir = Path.Combine(Path.GetTempPath(), "games2-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            FmInstPath.AlternativeUserApplicationDataPath = dir;
+            config = CsApplicationConfig.Data;
+            CsApplicationConfig.Data = new CsApplicationConfig();
+            CsApplicationConfig.Data.ShowAutomaticHighscore = false;
+            CsApplicationData.Data = CsApplicationData.CreateEmptyAppDataWithDefaultUser();
+            CsUser user = new CsUser();
+            user.Name = "Tester";
+            CsApplicationData.Data.UserCollection.Add(user);
+            CsApplicationData.Data.CurrentUserId = user.CreateId();
+            // Das setzt die Lizenzprüfung beim Programmstart
+            FmLicenseManager.ValidInstallation = true;
+        }
+
+        public void Dispose()
+        {
+            FmLicenseManager.ValidInstallation = false;
+            CsApplicationData.Data = null;
+            CsApplicationConfig.Data = config;
+            FmInstPath.AlternativeUserApplicationDataPath = null;
+            try { Directory.Delete(dir, true); } catch { }
+        }
 
         static T Field<T>(object o, string name)
         {
@@ -38,8 +67,6 @@ namespace LorroMex.Tests
 
         static T Open<T>() where T : Form, new()
         {
-            // Das setzt die Lizenzprüfung beim Programmstart
-            FmLicenseManager.ValidInstallation = true;
             T form = new T();
             form.Show();
             Application.DoEvents();
@@ -106,9 +133,6 @@ namespace LorroMex.Tests
             var form = Open<DordeNo.Textlesung.Textlesung>();
             try
             {
-                // Neu angelegte Anwenderdatei, wie beim ersten Start nach der Installation
-                System.IO.File.Delete(DordeNo.Textlesung.TextFileList.UserAdminFile);
-                form.OnCreateUserData(CsUser.CurrentUserId);
                 int before = Count(EsGames.Zitate);
                 Handler(form, "buttonStart_Click");
                 var texte = Field<DordeNo.Textlesung.TextFileList>(form, "Texte");
