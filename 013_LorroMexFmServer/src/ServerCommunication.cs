@@ -2,7 +2,6 @@ using GallaRen;
 using GallaRen.Controls;
 using GallaRen.Data;
 using GallaRen.Remoting;
-using LorroMex.Controls;
 using LorroMex.Helper;
 using System;
 using System.Collections.Generic;

@@ -7,7 +7,7 @@ namespace LorroMex.FmServer
     public class ClientData
     {
         public string AppInstanceId { get; set; }
-        public GallaRen.Remoting.FmServerClientAliveCheck ClientAliveCheck { get; set; }
+        public FmServerClientAliveCheck ClientAliveCheck { get; set; }
         public string ComputerId { get; set; }
         public string WindowsUserName { get; set; }
         public string CurrentUserId { get; set; }

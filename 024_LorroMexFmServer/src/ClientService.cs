@@ -144,7 +144,7 @@ namespace LorroMex.FmServer
             
             if (!ServerState.IsAvailable)
             {
-                return new FmServerAnswer(FmServerRetcode.ServerNichtVerfuegbar, NumAvailableLicenses, NumFreeClientConnections, ServerState.ClientErrorMsg);
+                return new FmServerAnswer(FmServerRetcode.ServerNotAvailable, NumAvailableLicenses, NumFreeClientConnections, ServerState.ClientErrorMsg);
             }
 
             ClientData client = ClientData.CreateFrom(connectParam);
@@ -160,7 +160,7 @@ namespace LorroMex.FmServer
                 {
                     RemoveInactiveClients();
                     OnServerMessage(MessageType.Hint, "Lizenzüberlauf: zu viele gleichzeitige Verbindungen, Verbindungsaufbau abgelehnt. {0}", connectParam);
-                    return new FmServerAnswer(FmServerRetcode.KeineVerbindungMehrFrei, NumAvailableLicenses, NumFreeClientConnections, "Alle {0} erworbenen Lizenzen sind bereits ausgeschöpft.\n\nBitte schließen Sie LorroMex zuerst an einem anderen Arbeitsplatz", NumAvailableLicenses);
+                    return new FmServerAnswer(FmServerRetcode.ToManyConcurrentClients, NumAvailableLicenses, NumFreeClientConnections, "Alle {0} erworbenen Lizenzen sind bereits ausgeschöpft.\n\nBitte schließen Sie LorroMex zuerst an einem anderen Arbeitsplatz", NumAvailableLicenses);
                 }
 
                 FmServerAnswer licenseAnswer = HandleClientLicense(client, forceLicense);
@@ -204,7 +204,7 @@ namespace LorroMex.FmServer
                 ClientData client = FindClient(userData.AppInstanceId, true);
                 if (client == null)
                 {
-                    return new FmServerAnswer(FmServerRetcode.Fehler, "LorroMex ist nicht mehr am Server angemeldet.");
+                    return new FmServerAnswer(FmServerRetcode.UnknownClient, "LorroMex ist nicht mehr am Server angemeldet.");
                 }
                 
                 string currentUserId = client.CurrentUserId;
@@ -260,7 +260,7 @@ namespace LorroMex.FmServer
                 ClientData client = FindClient(appInstanceId, true);
                 if (client == null)
                 {
-                    return new FmServerAnswer(FmServerRetcode.Fehler, "LorroMex ist nicht mehr am Lizenzserver angemeldet");
+                    return new FmServerAnswer(FmServerRetcode.UnknownClient, "LorroMex ist nicht mehr am Lizenzserver angemeldet");
                 }
 
                 return ok;
@@ -326,7 +326,7 @@ namespace LorroMex.FmServer
                 if (!removed)
                 {
                     OnServerMessage(ClientService.MessageType.Info, "Mehrfachauswahl: Anwender {0} blockiert von {1}", userId, blockingClient);
-                    return new FmServerAnswer(FmServerRetcode.BenutzerBesitztBlockade, "Der Anwender '{0}' ist bereits auf einem anderen Arbeitsplatz ausgewählt (Computer: {1}, Windows Anwender: {2}).\n\nEin Anwender kann nicht gleichzeitig auf mehreren Arbeitsplätzen ausgewählt werden.\n\n", userName, blockingClient.ComputerId, blockingClient.WindowsUserName);
+                    return new FmServerAnswer(FmServerRetcode.UserLocked, "Der Anwender '{0}' ist bereits auf einem anderen Arbeitsplatz ausgewählt (Computer: {1}, Windows Anwender: {2}).\n\nEin Anwender kann nicht gleichzeitig auf mehreren Arbeitsplätzen ausgewählt werden.\n\n", userName, blockingClient.ComputerId, blockingClient.WindowsUserName);
                 }
                 else
                 {
@@ -349,13 +349,13 @@ namespace LorroMex.FmServer
             if (NumFreeMachineLicenses == 0)
             {
                 OnServerMessage(MessageType.Hint, "Lizenzüberlauf: keine weitere Arbeitsplatzlizenz mehr frei, Verbindungsaufbau abgelehnt. {0}", client);
-                return new FmServerAnswer(FmServerRetcode.KeineArbeitsplatzLizenzMehrFrei, NumAvailableLicenses, NumFreeClientConnections, "Alle {0} erworbenen Lizenzen sind bereits ausgeschöpft.\n\nFür diesen Arbeitsplatz ist keine weitere LorroMex Lizenz verfügbar.\n\nBitte wenden Sie sich an Ihren Systemadministrator", NumAvailableLicenses);
+                return new FmServerAnswer(FmServerRetcode.NoAvailableMachineLicense, NumAvailableLicenses, NumFreeClientConnections, "Alle {0} erworbenen Lizenzen sind bereits ausgeschöpft.\n\nFür diesen Arbeitsplatz ist keine weitere LorroMex Lizenz verfügbar.\n\nBitte wenden Sie sich an Ihren Systemadministrator", NumAvailableLicenses);
             }
 
             if (!forceLicense)
             {
                 OnServerMessage(MessageType.Info, "Neuer Arbeitsplatz ohne Lizenz --> Nachfragen. {0}", client);
-                return new FmServerAnswer(FmServerRetcode.ArbeitsplatzLizenzAnfordern, NumAvailableLicenses, NumFreeMachineLicenses, "Dieser Arbeitsplatz wurde noch nicht mit einer LorroMex Lizenz verbunden.\n\n{0} von {1} LorroMex Lizenzen sind noch frei.\n\nMöchten Sie für diesen Arbeitsplatz eine LorroMex Lizenz in Anspruch nehmen?", NumFreeMachineLicenses, NumAvailableLicenses);
+                return new FmServerAnswer(FmServerRetcode.NewLicenseNotConnected, NumAvailableLicenses, NumFreeMachineLicenses, "Dieser Arbeitsplatz wurde noch nicht mit einer LorroMex Lizenz verbunden.\n\n{0} von {1} LorroMex Lizenzen sind noch frei.\n\nMöchten Sie für diesen Arbeitsplatz eine LorroMex Lizenz in Anspruch nehmen?", NumFreeMachineLicenses, NumAvailableLicenses);
             }
 
             OnServerMessage(MessageType.Hint, "Neue Arbeitsplatz-Lizenz vergeben: {0}", client);
@@ -363,7 +363,7 @@ namespace LorroMex.FmServer
             if (!machineLicenses.InsertOrUpdateLicense(CreateComputerLicenseData.CreateFrom(client), NumAvailableLicenses))
             {
                 OnServerMessage(MessageType.Error, "Lizenz konnte nicht vergeben werden. {0}", client);
-                return new FmServerAnswer(FmServerRetcode.KeineArbeitsplatzLizenzMehrFrei, NumAvailableLicenses, NumFreeClientConnections, "Die Lizenz konnte nicht vergeben werden.\n\nEntweder ist ein Fehler aufgetreten oder in der Zwischenzeit wurden alle {0} Lizenzen verbraucht.\n\nBitte wenden Sie sich an Ihren Systemadministrator", NumAvailableLicenses);
+                return new FmServerAnswer(FmServerRetcode.NoAvailableMachineLicense, NumAvailableLicenses, NumFreeClientConnections, "Die Lizenz konnte nicht vergeben werden.\n\nEntweder ist ein Fehler aufgetreten oder in der Zwischenzeit wurden alle {0} Lizenzen verbraucht.\n\nBitte wenden Sie sich an Ihren Systemadministrator", NumAvailableLicenses);
             }
             OnUpdateMachineLicences(machineLicenses.GetAll());
             return ok;

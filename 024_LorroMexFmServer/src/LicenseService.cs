@@ -6,7 +6,7 @@ using System.Collections.Generic;
 namespace LorroMex.FmServer
 {
     [Serializable]
-    class LicenseService : MarshalByRefObject, GallaRen.Remoting.IFmServerLicenseService
+    class LicenseService : MarshalByRefObject, IFmServerLicenseService
     {
         public List<ComputerLicenseData> GetComputerLicencenses()
         {

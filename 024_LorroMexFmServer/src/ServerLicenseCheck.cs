@@ -1,4 +1,5 @@
 using GallaRen;
+using GallaRen.Controls;
 using GallaRen.Remoting;
 using LorroMex.SerNum;
 using Installer;
@@ -71,7 +72,7 @@ namespace LorroMex.FmServer
             if (GallaRen.FmLicenseManager.ForceActivation)
             {
                 ServerState.SetError("Der LorroMex Server wurde noch nicht aktiviert.\r\n\r\nBitte geben Sie eine Seriennummer ein, um den LorroMex-Server zu aktivieren.");
-                NotActivatedHint.Start();
+                NoSerialNumberInfoForm.Show();
                 return false;
             }
             return true;
@@ -83,7 +84,7 @@ namespace LorroMex.FmServer
                 delegate(String serNum, string errorText)
                 {
                     ServerState.SetError("Fehler bei der Seriennummernprüfung\r\n\r\n" + errorText);
-                    FmSerNumOnlineCheckError.Show(errorText);
+                    CsMessageDlg.Show("Fehler bei der Seriennummernprüfung", errorText);
                     System.Windows.Forms.Application.Exit();
                 });
         }

@@ -1,5 +1,4 @@
 using GallaRen.Controls;
-using GallaRen.Helper;
 using LorroMex.Helper;
 using LorroMex.FmServer;
 using System;
