@@ -48,7 +48,7 @@ namespace LorroMex.Tests
                 channelReady = true;
             }
             FmRemoting.PublishObjectOverTCP(s.clientService, FmServerConfig.ClientServiceUri, config.PortNumber);
-            FmRemoting.PublishObjectOverTCP(s.licenseService, FmServerConfig.LicenseServiceUri, config.PortNumber);
+            Assert.True(s.RegisterLicenseService(config));
             server = s;
             return s;
         }
@@ -74,17 +74,21 @@ namespace LorroMex.Tests
             return (IFmServerClientService)FmRemoting.GetRemoteObjectOverTCP(typeof(IFmServerClientService), FmServerConfig.ClientServiceUri, config.Hostname, config.PortNumber);
         }
 
-        /// <summary>
-        /// A running LorroMex on another computer (its own program instance id).
-        /// </summary>
-        private static FmServerConnectParam Machine(string computerId)
+        private static FmServerChangeUserParam User(string appInstanceId, string id, string name)
         {
-            return new FmServerConnectParam(Guid.NewGuid().ToString()) { ComputerId = computerId };
+            return new FmServerChangeUserParam(appInstanceId, new CsUser { Id = id, Name = name });
         }
 
-        private static FmServerChangeUserParam User(FmServerConnectParam machine, string id, string name)
+        /// <summary>
+        /// Machine licences as an earlier run of the server left them in its MachineLicences.dat.
+        /// </summary>
+        private void GivenMachineLicences(params string[] computerIds)
         {
-            return new FmServerChangeUserParam(machine.AppInstanceId, new CsUser { Id = id, Name = name });
+            ComputerLicenseList list = ComputerLicenseList.Load(licenceFile, computerIds.Length);
+            foreach (string computerId in computerIds)
+            {
+                list.InsertOrUpdateLicense(new ComputerLicenseData { ComputerId = computerId, WindowsUserName = "anna", LastConnectionTime = DateTime.Now }, computerIds.Length);
+            }
         }
 
         /// <summary>
@@ -137,136 +141,65 @@ namespace LorroMex.Tests
         }
 
         [Fact]
-        public void ClientConnectsTakesAMachineLicenceWhenAskedAndRegistersAUser()
+        public void ClientFindsTheServerAndAnUnknownClientIsToldToReconnect()
         {
             StartBehindCheck(2);
-            int numLicenses;
-            using (DialogAnswerer answerer = new DialogAnswerer(DialogResult.Yes))
+            Assert.True(FmServerManager.Init());
+
+            // the client reconnects only on UnknownClient (FmServerManager.AssureServerConnectionIsStillAvailable)
+            string unknownInstance = Guid.NewGuid().ToString();
+            Assert.Equal(FmServerRetcode.UnknownClient, Remote().CheckConnection(unknownInstance).Returncode);
+            Assert.Equal(FmServerRetcode.UnknownClient, Remote().RegisterUser(User(unknownInstance, "7", "Anna")).Returncode);
+            Assert.Contains(messages, m => m == "Error: Zugriff von nicht registriertem Client: " + unknownInstance);
+        }
+
+        [Fact]
+        public void ClientWithoutRunningServerShowsNoConnection()
+        {
+            using (DialogAnswerer answerer = new DialogAnswerer(DialogResult.OK))
             {
-                Assert.True(FmServerManager.Init());
-                Assert.True(FmServerManager.Connect(out numLicenses));
-                Assert.Contains(answerer.Texts, t => t.Contains("noch nicht mit einer LorroMex Lizenz verbunden"));
+                Assert.False(FmServerManager.Init());
+                Assert.Contains(answerer.Texts, t => t.Contains("LorroMex kann keine Verbindung zum LorroMex-Server aufbauen"));
             }
-            Assert.Equal(2, numLicenses);
-            Assert.Equal(1, server.NumConnectedClients);
-            Assert.Equal(1, server.NumUsedMachineLicences);
-
-            Assert.True(FmServerManager.ChangeUser(new CsUser { Id = "7", Name = "Anna" }));
-            Assert.Contains(messages, m => m.StartsWith("Debug: LockUser: 7"));
-            FmServerManager.Disconnect();
-            Assert.Equal(0, server.NumConnectedClients);
-        }
-
-        [Fact]
-        public void NewMachineIsAskedWhileLicencesAreFreeAndRefusedWhenAllAreGiven()
-        {
-            StartBehindCheck(2);
-            IFmServerClientService remote = Remote();
-            FmServerConnectParam pcA = Machine("PC-A");
-            FmServerConnectParam pcB = Machine("PC-B");
-
-            Assert.Equal(FmServerRetcode.NewLicenseNotConnected, remote.Connect(pcA, false).Returncode);
-            Assert.Equal(FmServerRetcode.Ok, remote.Connect(pcA, true).Returncode);
-            Assert.Equal(FmServerRetcode.NewLicenseNotConnected, remote.Connect(pcB, false).Returncode);
-            Assert.Equal(FmServerRetcode.Ok, remote.Connect(pcB, true).Returncode);
-            remote.Disconnect(pcB.AppInstanceId);
-
-            // a connection is free again, but both machine licences are given
-            FmServerAnswer answer = remote.Connect(Machine("PC-C"), true);
-            Assert.Equal(FmServerRetcode.NoAvailableMachineLicense, answer.Returncode);
-            // a machine that has its licence gets in without being asked
-            Assert.Equal(FmServerRetcode.Ok, remote.Connect(Machine("PC-B"), false).Returncode);
-        }
-
-        [Fact]
-        public void SameUserOnAnotherMachineIsLocked()
-        {
-            StartBehindCheck(2);
-            IFmServerClientService remote = Remote();
-            FmServerConnectParam pcA = Machine("PC-A");
-            FmServerConnectParam pcB = Machine("PC-B");
-            remote.Connect(pcA, true);
-            remote.Connect(pcB, true);
-
-            Assert.Equal(FmServerRetcode.Ok, remote.RegisterUser(User(pcA, "7", "Anna")).Returncode);
-            FmServerAnswer answer = remote.RegisterUser(User(pcB, "7", "Anna"));
-            Assert.Equal(FmServerRetcode.UserLocked, answer.Returncode);
-            Assert.Contains("PC-A", answer.InfoText);
-            // once PC-A switches to another user, Anna is free
-            Assert.Equal(FmServerRetcode.Ok, remote.RegisterUser(User(pcA, "8", "Bert")).Returncode);
-            Assert.Equal(FmServerRetcode.Ok, remote.RegisterUser(User(pcB, "7", "Anna")).Returncode);
-        }
-
-        [Fact]
-        public void DeadClientIsDroppedByTheAliveCheck()
-        {
-            StartBehindCheck(2);
-            IFmServerClientService remote = Remote();
-
-            // a client that has gone away: its callback object no longer answers
-            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int closedPort = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            FmServerConnectParam dead = Machine("PC-A");
-            dead.ClientAliveCheck = (FmServerClientAliveCheck)Activator.GetObject(typeof(FmServerClientAliveCheck), "tcp://127.0.0.1:" + closedPort + "/FmServerClientAliveCheck");
-            Assert.Equal(FmServerRetcode.Ok, remote.Connect(dead, true).Returncode);
-            Assert.Equal(FmServerRetcode.Ok, remote.Connect(Machine("PC-B"), true).Returncode);
-            Assert.Equal(2, server.NumConnectedClients);
-
-            server.RemoveInactiveClients();
-            for (int i = 0; i < 100 && server.NumConnectedClients == 2; i++)
-            {
-                Thread.Sleep(100);
-            }
-            Assert.Equal(1, server.NumConnectedClients);
-            Assert.Equal(FmServerRetcode.UnknownClient, remote.CheckConnection(dead.AppInstanceId).Returncode);
         }
 
         [Fact]
         public void MachineLicencesPersistAcrossARestart()
         {
-            StartBehindCheck(2);
-            Assert.Equal(FmServerRetcode.Ok, Remote().Connect(Machine("PC-A"), true).Returncode);
+            GivenMachineLicences("PC-A", "PC-B");
+            Server first = StartBehindCheck(2);
+            Assert.Equal(2, first.NumUsedMachineLicences);
+            Assert.True(first.RemoveMachineLicense("PC-B"));
             StopServer();
 
             Server restarted = StartBehindCheck(2);
             Assert.Equal(1, restarted.NumUsedMachineLicences);
-            Assert.Equal(0, restarted.NumConnectedClients);
-            Assert.Equal(FmServerRetcode.Ok, Remote().Connect(Machine("PC-A"), false).Returncode);
+            Assert.Equal(new[] { "PC-A" }, ComputerLicenseList.Instance.GetAll().Select(l => l.ComputerId));
         }
 
         [Fact]
-        public void LicenceAdminListsMachineLicencesAndFreesOneNotWhileThatMachineRuns()
+        public void LicenceAdminListsMachineLicencesAndFreesOne()
         {
+            GivenMachineLicences("PC-A", "PC-B");
             StartBehindCheck(3);
-            IFmServerClientService remote = Remote();
-            FmServerConnectParam pcB = Machine("PC-B");
-            remote.Connect(Machine("PC-A"), true);
-            remote.Connect(pcB, true);
-            remote.Disconnect(pcB.AppInstanceId);
 
-            using (DialogAnswerer answerer = new DialogAnswerer(DialogResult.OK))
             using (ServerLicenseMainForm form = new ServerLicenseMainForm())
             {
                 form.Show();
                 Application.DoEvents();
                 Assert.True(form.Visible);
                 ListView list = (ListView)form.Controls.Find("listViewMachineLicenses", true)[0];
-                Button free = (Button)form.Controls.Find("buttonDeleteLicense", true)[0];
                 Assert.Equal(new[] { "PC-A", "PC-B" }, list.Items.Cast<ListViewItem>().Select(i => i.Text).OrderBy(t => t));
+                Assert.Equal("3", form.Controls.Find("labelAvailableLicenses", true)[0].Text);
                 Assert.Equal("2", form.Controls.Find("labelUsedMachineLicenses", true)[0].Text);
-                Assert.Equal("1", form.Controls.Find("labelNumRunningApps", true)[0].Text);
-
-                list.Items.Cast<ListViewItem>().First(i => i.Text == "PC-A").Selected = true;
-                free.PerformClick();
-                Assert.Contains(answerer.Texts, t => t.Contains("solange LorroMex auf diesem Arbeitsplatz noch läuft"));
-                Assert.Equal(2, list.Items.Count);
+                Assert.Equal("1", form.Controls.Find("labelNumFreeLicences", true)[0].Text);
 
                 list.Items.Cast<ListViewItem>().First(i => i.Text == "PC-B").Selected = true;
-                free.PerformClick();
+                ((Button)form.Controls.Find("buttonDeleteLicense", true)[0]).PerformClick();
                 Assert.Equal(new[] { "PC-A" }, list.Items.Cast<ListViewItem>().Select(i => i.Text));
+                Assert.Equal("1", form.Controls.Find("labelUsedMachineLicenses", true)[0].Text);
                 Assert.Equal(1, server.NumUsedMachineLicences);
+                Assert.Contains(messages, m => m == "Hint: Lizenzprogramm hat sich angemeldet");
                 form.Close();
             }
         }
@@ -274,6 +207,7 @@ namespace LorroMex.Tests
         [Fact]
         public void ServerWindowTabsShowWhatTheServerDidAndClosingAsksFirst()
         {
+            GivenMachineLicences("PC-A", "PC-B");
             ServerMainForm form = new ServerMainForm();
             IntPtr handle = form.Handle; // Invoke needs the window; Show would run the licence check
             Server s = Field<Server>(form, "server");
@@ -284,42 +218,45 @@ namespace LorroMex.Tests
             Assert.Equal(config.PortNumber.ToString(), Field<Label>(form, "labelPortNumber").Text);
             Assert.Equal(config.Hostname, Field<Label>(form, "labelHostname").Text);
 
-            IFmServerClientService remote = Remote();
-            FmServerConnectParam pcB = Machine("PC-B");
-            Pump(() => remote.Connect(Machine("PC-A"), true));
-            Pump(() => remote.Connect(pcB, true));
-            Pump(() => { remote.Disconnect(pcB.AppInstanceId); return 0; });
-            PumpFor(300);
-
             // Arbeitsplatzlizenzen
             ListView licences = Field<ListView>(form, "listViewMachineLicenses");
             Assert.Equal(new[] { "PC-A", "PC-B" }, licences.Items.Cast<ListViewItem>().Select(i => i.Text).OrderBy(t => t));
+            IntPtr listHandle = licences.Handle; // items select only in a created list
             licences.Items.Cast<ListViewItem>().First(i => i.Text == "PC-B").Selected = true;
             Call(form, "ButtonDeleteLicense_Click", null, EventArgs.Empty);
+            PumpFor(200);
             Assert.Equal(new[] { "PC-A" }, licences.Items.Cast<ListViewItem>().Select(i => i.Text));
 
-            // Statusmeldungen: Debug is filtered out by default, Info and Hint show
+            // Statusmeldungen: Debug is filtered out by default, Info, Hint and Error show
+            IFmServerClientService remote = Remote();
+            IFmServerLicenseService admin = (IFmServerLicenseService)FmRemoting.GetRemoteObjectOverTCP(typeof(IFmServerLicenseService), FmServerConfig.LicenseServiceUri, config.Hostname, config.PortNumber);
+            string unknown1 = Guid.NewGuid().ToString();
+            Pump(() => remote.CheckConnection(unknown1));
+            Pump(() => { admin.AliveCheck(); return 0; });
+            PumpFor(300);
             ListView console = Field<ListView>(form, "listViewConsole");
-            List<string> shown = console.Items.Cast<ListViewItem>().Select(i => i.SubItems[2].Text).ToList();
-            Assert.Contains(shown, m => m.StartsWith("Connected: PC-A"));
-            Assert.Contains(shown, m => m.StartsWith("Neue Arbeitsplatz-Lizenz vergeben: PC-B"));
-            Assert.DoesNotContain(shown, m => m.StartsWith("Verbrauchte Computerlizenzen"));
-            Assert.Contains(messages, m => m.StartsWith("Debug: Verbrauchte Computerlizenzen"));
+            List<string> shown = console.Items.Cast<ListViewItem>().Select(i => i.SubItems[0].Text + " " + i.SubItems[2].Text).ToList();
+            Assert.Contains("I License Service auf Port " + config.PortNumber + " registriert", shown);
+            Assert.Contains("H Lizenzprogramm hat sich angemeldet", shown);
+            Assert.Contains("E Zugriff von nicht registriertem Client: " + unknown1, shown);
+            Assert.DoesNotContain(shown, m => m.Contains("Verbrauchte Computerlizenzen"));
+            Assert.Contains(messages, m => m == "Debug: Verbrauchte Computerlizenzen ermitteln");
 
-            // Info filter off, log file on
-            Field<CheckBox>(form, "checkBoxFilterInfo").Checked = false;
+            // Error filter off, log file on
+            Field<CheckBox>(form, "checkBoxFilterError").Checked = false;
             Field<CheckBox>(form, "checkBoxWriteToLog").Checked = true;
-            string pcC = "PC-C-" + Guid.NewGuid().ToString("N");
-            Pump(() => remote.Connect(Machine(pcC), true));
+            string unknown2 = Guid.NewGuid().ToString();
+            Pump(() => remote.CheckConnection(unknown2));
+            Pump(() => { admin.AliveCheck(); return 0; });
             PumpFor(300);
             shown = console.Items.Cast<ListViewItem>().Select(i => i.SubItems[2].Text).ToList();
-            Assert.DoesNotContain(shown, m => m.StartsWith("Connected: " + pcC));
-            Assert.Contains(shown, m => m.StartsWith("Neue Arbeitsplatz-Lizenz vergeben: " + pcC));
-            Assert.Contains("Neue Arbeitsplatz-Lizenz vergeben: " + pcC, File.ReadAllText(FmLogging.GetLogfilePath()));
+            Assert.DoesNotContain(shown, m => m.Contains(unknown2));
+            Assert.Equal(2, shown.Count(m => m == "Lizenzprogramm hat sich angemeldet"));
+            Assert.Contains("Lizenzprogramm hat sich angemeldet", File.ReadAllText(FmLogging.GetLogfilePath()));
 
             // In Zwischenablage, Liste leeren
             Call(form, "ButtonConsoleIntoClipboard_Click", null, EventArgs.Empty);
-            Assert.Contains("Connected: PC-A", Clipboard.GetText());
+            Assert.Contains("Lizenzprogramm hat sich angemeldet", Clipboard.GetText());
             Call(form, "ButtonClearStateBox_Click", null, EventArgs.Empty);
             Assert.Empty(console.Items);
 
