@@ -164,6 +164,28 @@ namespace LorroMex.Tests
         }
 
         [Fact]
+        public void ServerRefusesToStartOnAPortThatIsTaken()
+        {
+            TcpListener other = new TcpListener(IPAddress.Loopback, 0);
+            other.Start();
+            try
+            {
+                FmServerConfig taken = new FmServerConfig { PortNumber = ((IPEndPoint)other.LocalEndpoint).Port };
+                using (DialogAnswerer answerer = new DialogAnswerer(DialogResult.OK))
+                {
+                    Assert.False(new Server().RegisterClientService(taken));
+                    Assert.Contains(answerer.Texts, t => t.Contains("Eventuell ist die Portnummer " + taken.PortNumber + " auf diesem Computer bereits belegt"));
+                }
+                Assert.False(ServerState.IsAvailable);
+            }
+            finally
+            {
+                other.Stop();
+                ServerState.SetOK();
+            }
+        }
+
+        [Fact]
         public void MachineLicencesPersistAcrossARestart()
         {
             GivenMachineLicences("PC-A", "PC-B");
@@ -201,6 +223,19 @@ namespace LorroMex.Tests
                 Assert.Equal(1, server.NumUsedMachineLicences);
                 Assert.Contains(messages, m => m == "Hint: Lizenzprogramm hat sich angemeldet");
                 form.Close();
+            }
+        }
+
+        [Fact]
+        public void LicenceAdminClosesWhenTheServerCannotBeReached()
+        {
+            using (DialogAnswerer answerer = new DialogAnswerer(DialogResult.OK))
+            using (ServerLicenseMainForm form = new ServerLicenseMainForm())
+            {
+                form.Show();
+                Application.DoEvents();
+                Assert.Contains(answerer.Texts, t => t.Contains("Das Programm kann keine Verbindung zum LorroMex-Server aufbauen"));
+                Assert.True(form.IsDisposed || !form.Visible);
             }
         }
 
