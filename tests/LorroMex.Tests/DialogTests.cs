@@ -35,7 +35,8 @@ namespace LorroMex.Tests
         public void UserDialogCreatesChangesDeletesAndSelectsUsers()
         {
             bool selected = RunScript(() => CsUserDlg.SelectUser(),
-                // with no user the dialog starts the new-user dialog by itself
+                // with no user the dialog starts the new-user dialog when it is activated (or by "Neu")
+                () => Top() is InsertUserDlg || (Top() is CsUserDlg u && Click(u, "buttonNew")),
                 Step<InsertUserDlg>(d => { SetText(d, "textBoxUser", "Erika"); Click(d, "buttonOK"); }),
                 Step<CsUserDlg>(d => Click(d, "buttonChange")),
                 Step<InsertUserDlg>(d => { SetText(d, "textBoxUser", "Erika Beispiel"); Click(d, "buttonOK"); }),
@@ -97,7 +98,7 @@ namespace LorroMex.Tests
 
             // read back from the saved file
             CsApplicationData.Data = null;
-            CsUser user = CsApplicationData.Data.FindUserByName("Erika");
+            CsUser user = CsApplicationData.Data.UserCollection.Cast<CsUser>().Single(u => u.Name == "Erika");
             Assert.True(user.Tagesprogramm.IsSelected(EsGames.Ballonjagd));
             Assert.True(user.Tagesprogramm.IsSelected(EsGames.Zitate));
             Assert.False(user.Tagesprogramm.IsSelected(EsGames.Wortpaare));
@@ -205,9 +206,15 @@ namespace LorroMex.Tests
         }
 
         /// <summary>Clicks after the timer's tick, since the click may open a modal dialog.</summary>
-        private static void Click(Form form, string button)
+        private static bool Click(Form form, string button)
         {
             form.BeginInvoke((MethodInvoker)(() => ((Button)Find(form, button)).PerformClick()));
+            return true;
+        }
+
+        private static Form Top()
+        {
+            return Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && !(f is CsPointerForm));
         }
 
         /// <summary>A step acts on the top visible form once it is a T.</summary>
@@ -215,7 +222,7 @@ namespace LorroMex.Tests
         {
             return () =>
             {
-                T top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && !(f is CsPointerForm)) as T;
+                T top = Top() as T;
                 if (top == null)
                     return false;
                 act(top);
