@@ -162,14 +162,29 @@ namespace LorroMex.Tests
             finally { form.Close(); }
         }
 
-        /// <summary>
-        /// Three numbers are read in the chosen range; a wrong sum shows the numbers read and saves
-        /// an unsuccessful result without points.
-        /// </summary>
+        /// <summary>A reading of 3 seconds or less is dropped: Normal right after Start saves nothing.</summary>
         [Fact]
-        public void Kopfrechnen_WrongSum_ShowsNumbersReadAndSavesFailure()
+        public void Zitate_NormalRightAfterStart_SavesNothing()
         {
-            var form = Open<DordeNo.KopfrechnenVorlesen>();
+            var form = Open<DordeNo.Textlesung.Textlesung>();
+            try
+            {
+                int before = Count(EsGames.Zitate);
+                Handler(form, "buttonStart_Click");
+                Handler(form, "buttonNormal_Click");
+
+                Assert.Equal(before, Count(EsGames.Zitate));
+                Assert.False(Field<DordeNo.Textlesung.TextFileList>(form, "Texte").Clock.Running);
+            }
+            finally { form.Close(); }
+        }
+
+        /// <summary>
+        /// Plays one round of three numbers up to 20 and types the sum plus <paramref name="fehler"/>;
+        /// returns the text of the numbers shown after a wrong sum (null if none was shown).
+        /// </summary>
+        static string KopfrechnenRunde(DordeNo.KopfrechnenVorlesen form, int fehler)
+        {
             string shown = null;
             var timer = new Timer { Interval = 200 };
             timer.Tick += delegate
@@ -178,7 +193,7 @@ namespace LorroMex.Tests
                 {
                     if (f is DordeNo.ErgebnisAbfrageForm)
                     {
-                        Field<TextBox>(f, "textBoxErgebnis").Text = (Field<int>(form, "Summe") + 1).ToString();
+                        Field<TextBox>(f, "textBoxErgebnis").Text = (Field<int>(form, "Summe") + fehler).ToString();
                         Handler(f, "buttonOk_Click");
                     }
                     else if (f is DordeNo.ErgebnisAnzeigeForm)
@@ -188,19 +203,31 @@ namespace LorroMex.Tests
                     }
                 }
             };
+            var level = Field<CsGameLevel>(form, "GameLevel");
+            level.CurrentLevel = level.GetLevelParameter(0);
+            var bereich = Field<CsGameLevel>(form, "GameLevelWertebereich");
+            bereich.CurrentLevel = bereich.GetLevelParameter(1);
+
+            Handler(form, "buttonStart_Click");
+            Handler(form, "buttonWeiter_Click");
+            timer.Start();
+            Handler(form, "buttonWeiter_Click");
+            timer.Dispose();
+            return shown;
+        }
+
+        /// <summary>
+        /// Three numbers are read in the chosen range; a wrong sum shows the numbers read and saves
+        /// an unsuccessful result without points.
+        /// </summary>
+        [Fact]
+        public void Kopfrechnen_WrongSum_ShowsNumbersReadAndSavesFailure()
+        {
+            var form = Open<DordeNo.KopfrechnenVorlesen>();
             try
             {
                 int before = Count(EsGames.Kopfrechnen);
-                var level = Field<CsGameLevel>(form, "GameLevel");
-                level.CurrentLevel = level.GetLevelParameter(0);
-                var bereich = Field<CsGameLevel>(form, "GameLevelWertebereich");
-                bereich.CurrentLevel = bereich.GetLevelParameter(1);
-
-                Handler(form, "buttonStart_Click");
-                Handler(form, "buttonWeiter_Click");
-                timer.Start();
-                Handler(form, "buttonWeiter_Click");
-                timer.Stop();
+                string shown = KopfrechnenRunde(form, 1);
 
                 var zahlen = Field<ArrayList>(form, "VorgeleseneZahlen").Cast<int>().ToList();
                 Assert.Equal(3, zahlen.Count);
@@ -212,11 +239,27 @@ namespace LorroMex.Tests
                 Assert.Equal(0, result.Points);
                 Assert.Equal(0, result.Level);
             }
-            finally
+            finally { form.Close(); }
+        }
+
+        /// <summary>The right sum scores the sum plus 2 per number and shows the result panel.</summary>
+        [Fact]
+        public void Kopfrechnen_RightSum_SavesSumPlusTwoPerNumber()
+        {
+            var form = Open<DordeNo.KopfrechnenVorlesen>();
+            try
             {
-                timer.Dispose();
-                form.Close();
+                int before = Count(EsGames.Kopfrechnen);
+                Assert.Null(KopfrechnenRunde(form, 0));
+
+                int summe = Field<int>(form, "Summe");
+                Assert.Equal(before + 1, Count(EsGames.Kopfrechnen));
+                var result = (CsPlayResultPoints)LastResult(EsGames.Kopfrechnen);
+                Assert.True(result.Successful);
+                Assert.Equal(summe + 3 * 2, result.Points);
+                Assert.True(Field<Panel>(form, "panelErgebnis").Visible);
             }
+            finally { form.Close(); }
         }
     }
 }
