@@ -24,7 +24,7 @@ namespace LorroMex
         action_manager.Add(new ActionMobileAppsHint(2014102));
 
         //Run all actions...
-        action_manager.RunActions(FmActionContext.AfterStart, CsApplicationData.Data.ActionLog, FmUserAction.FmSysAction, CsUser.CurrentUserId);       
+        action_manager.RunActions(FmActionContext.AppStart, CsApplicationData.Data.ActionLog, FmUserAction.FmSysAction, CsUser.CurrentUserId);       
       }
       catch (Exception ex)
       {
