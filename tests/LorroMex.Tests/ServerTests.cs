@@ -154,6 +154,21 @@ namespace LorroMex.Tests
         }
 
         [Fact]
+        public void ClientConnectStopsAtTheServersLicenceCheck()
+        {
+            StartBehindCheck(2);
+            Assert.True(FmServerManager.Init());
+            using (DialogAnswerer answerer = new DialogAnswerer(DialogResult.OK))
+            {
+                // ClientService.Connect checks the licence on every call; there is no licence file
+                Assert.False(Pump(() => FmServerManager.Connect()));
+                Assert.Contains(answerer.Texts, t => t.Contains("Keine Lizenzdatei!"));
+            }
+            Assert.Equal(0, server.NumConnectedClients);
+            Assert.Equal(0, server.NumUsedMachineLicences);
+        }
+
+        [Fact]
         public void ClientWithoutRunningServerShowsNoConnection()
         {
             using (DialogAnswerer answerer = new DialogAnswerer(DialogResult.OK))
@@ -319,18 +334,25 @@ namespace LorroMex.Tests
     {
         private readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200 };
 
+        private readonly List<Form> answered = new List<Form>();
+
         public List<string> Texts { get; } = new List<string>();
 
         public DialogAnswerer(DialogResult answer)
         {
             timer.Tick += (sender, e) =>
             {
-                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray())
+                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal && !answered.Contains(f)).ToArray())
                 {
+                    answered.Add(form);
                     FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
                     string controls = string.Join(" ", form.Controls.Cast<Control>().SelectMany(Flatten).Select(c => c.Text));
-                    Texts.Add(form.Text + ": " + (text != null ? text.GetValue(form) : null) + " " + controls);
-                    form.DialogResult = answer;
+                    lock (Texts)
+                    {
+                        Texts.Add(form.Text + ": " + (text != null ? text.GetValue(form) : null) + " " + controls);
+                    }
+                    // on the dialog's own thread, which may be a server thread
+                    form.BeginInvoke(new MethodInvoker(() => form.DialogResult = answer));
                 }
             };
             timer.Start();
