@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
+using GallaRen;
 using GallaRen.Chart;
 using GallaRen.Config;
 using GallaRen.Controls;
@@ -17,18 +19,26 @@ namespace LorroMex.Tests
     /// highscores and spoken help. Each modal dialog is served by a script of steps on a Forms timer.
     /// </summary>
     [Collection("Data")]
-    public class DialogTests
+    public class DialogTests : IDisposable
     {
+        private readonly string dir = Path.Combine(Path.GetTempPath(), "ui-" + Guid.NewGuid().ToString("N"));
+        private readonly CsApplicationConfig config = CsApplicationConfig.Data;
+
         public DialogTests()
         {
-            CsApplicationConfig.Load();
-            CsApplicationConfig.Data.Password = string.Empty;
-            CsApplicationConfig.Data.PwdDeleteUserProtection = false;
-            CsApplicationConfig.Data.PwdChangeUserProtection = false;
-            CsApplicationConfig.Data.PwdChangeTagProg = false;
-            CsApplicationConfig.Data.PwdStatisticDlgProtection = false;
-            CsApplicationConfig.Data.HideOtherUsers = false;
+            // the users' data file goes to a folder of its own
+            Directory.CreateDirectory(dir);
+            FmInstPath.AlternativeUserApplicationDataPath = dir;
+            CsApplicationConfig.Data = new CsApplicationConfig();
             CsApplicationData.Data = CsApplicationData.CreateEmptyAppDataWithDefaultUser();
+        }
+
+        public void Dispose()
+        {
+            CsApplicationData.Data = null;
+            CsApplicationConfig.Data = config;
+            FmInstPath.AlternativeUserApplicationDataPath = null;
+            try { Directory.Delete(dir, true); } catch { }
         }
 
         [Fact]
