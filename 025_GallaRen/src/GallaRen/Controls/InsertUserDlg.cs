@@ -81,6 +81,10 @@ namespace GallaRen.Controls
 				textBoxUser.Text = User.Name;
 			}
 			this.User = User;
+
+			// Einleitung nach kurzer Verzögerung
+			TimerStart.Tick += this.timerStart_Tick;
+			TimerStart.Start();
 		}
 
 		/// <summary>
