@@ -90,6 +90,37 @@ namespace LorroMex.Tests
         }
         #endregion
 
+        /// <summary>
+        /// A silent 8-bit mono WAV of the given length.
+        /// </summary>
+        private string SilentWav(string name, double seconds)
+        {
+            int rate = 11025, n = (int)(rate * seconds);
+            string path = Path.Combine(dir, name);
+            using (BinaryWriter w = new BinaryWriter(File.Create(path)))
+            {
+                w.Write(System.Text.Encoding.ASCII.GetBytes("RIFF")); w.Write(36 + n);
+                w.Write(System.Text.Encoding.ASCII.GetBytes("WAVEfmt ")); w.Write(16); w.Write((short)1); w.Write((short)1);
+                w.Write(rate); w.Write(rate); w.Write((short)1); w.Write((short)8);
+                w.Write(System.Text.Encoding.ASCII.GetBytes("data")); w.Write(n); w.Write(Enumerable.Repeat((byte)128, n).ToArray());
+            }
+            return path;
+        }
+
+        [Fact]
+        public void SoundQueue_DumpOnEnqueueWaveEndsWhenTheNextIsEnqueued()
+        {
+            // Ballonlandung: the sinking sound (DumpOnEnqueue) must not hold up the next sound.
+            string sinking = SilentWav("long.wav", 3);
+            string next = SilentWav("short.wav", 0.2);
+            GallaRen.SpeechAndSound.CsSoundQueue.EnqueueWave(sinking, GallaRen.SpeechAndSound.EsSoundPlayMode.DumpOnEnqueue);
+            Assert.True(GallaRen.SpeechAndSound.CsSoundQueue.IsPlaying());
+            Stopwatch sw = Stopwatch.StartNew();
+            GallaRen.SpeechAndSound.CsSoundQueue.EnqueueWave(next);
+            Assert.True(PumpUntil(() => !GallaRen.SpeechAndSound.CsSoundQueue.IsPlaying(), 5000));
+            Assert.True(sw.ElapsedMilliseconds < 2000, "the long wave was played to its end: " + sw.ElapsedMilliseconds + " ms");
+        }
+
         [Fact]
         public void Melodiespiel_MelodyGrowsAndWrongButtonSavesScore()
         {
