@@ -70,6 +70,9 @@ namespace GallaRen.Controls
 				return;
 			this.labelDescription.Text = CsStatisticMode.GetDescription(mode, this.GameId);
 			this.chart.Reset();
+			this.chart.Pane.Title.Text = CsGameProperties.Get_GameTitle(this.GameId);
+			this.chart.XAxisTitle = "Datum";
+			this.chart.YAxisTitle = "Ergebnis";
 
 			CsPlayDataCollectionBase results = CsApplicationData.GetGamePlayResults(this.GameId);
 			if (results != null)
@@ -156,17 +159,17 @@ namespace GallaRen.Controls
 			// labelMode
 			// 
 			this.labelMode.BackColor = Color.Transparent;
-			this.labelMode.Location = new Point(380, 60);
+			this.labelMode.Location = new Point(372, 60);
 			this.labelMode.Name = "labelMode";
-			this.labelMode.Size = new Size(100, 24);
+			this.labelMode.Size = new Size(116, 24);
 			this.labelMode.Text = "Auswertung:";
 			// 
 			// comboBoxMode
 			// 
 			this.comboBoxMode.DropDownStyle = ComboBoxStyle.DropDownList;
-			this.comboBoxMode.Location = new Point(484, 57);
+			this.comboBoxMode.Location = new Point(492, 57);
 			this.comboBoxMode.Name = "comboBoxMode";
-			this.comboBoxMode.Size = new Size(300, 28);
+			this.comboBoxMode.Size = new Size(292, 28);
 			this.comboBoxMode.TabIndex = 1;
 			this.comboBoxMode.SelectedIndexChanged += new EventHandler(this.comboBoxMode_SelectedIndexChanged);
 			// 
