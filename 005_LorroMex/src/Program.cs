@@ -9,6 +9,8 @@ using LorroMex.Helper;
 using LorroMex.SerNum;
 using Register;
 
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("LorroMex.Tests")]
+
 namespace LorroMex
 {
   static class Program
@@ -38,10 +40,7 @@ namespace LorroMex
 
       try
       {
-        CsApplicationConfig.Load();
-        CsApplicationDataIO.Load();
-        CsApplicationData.Data.AppStartedCount++;
-        CsApplicationData.Data.AppStartTime = DateTime.Now;
+        LoadUserData();
 
         if (FmLicenseManager.HasSerialNumber)
           FmSerNumOnlineCheck.AsyncCheck(FmLicenseManager.SerNum, false, (serNum, errorText) => CsMessageDlg.Show("Seriennummer-Prüfung", errorText));
@@ -56,6 +55,15 @@ namespace LorroMex
         if (FmClientServerMode.IsActive)
           FmServerManager.Disconnect();
       }
+    }
+
+    /// <summary>
+    /// Konfiguration und Anwenderdaten laden; das Laden zählt den Programmstart
+    /// </summary>
+    internal static void LoadUserData()
+    {
+      CsApplicationConfig.Load();
+      CsApplicationDataIO.Load();
     }
 
     /// <summary>

@@ -1,0 +1,134 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using GallaRen;
+using GallaRen.Controls;
+using GallaRen.Data;
+using Xunit;
+
+namespace LorroMex.Tests
+{
+    /// <summary>
+    /// LorroMex.exe behind the licence check: the test sets what the check sets.
+    /// </summary>
+    [Collection("Data")]
+    public class MainProgramTests : IDisposable
+    {
+        private const int MobileAppsHintId = 2014102;
+        private readonly string dir;
+        private readonly CsApplicationConfig config;
+
+        public MainProgramTests()
+        {
+            dir = Path.Combine(Path.GetTempPath(), "main-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            FmInstPath.AlternativeUserApplicationDataPath = dir;
+            config = CsApplicationConfig.Data;
+            CsApplicationConfig.Data = new CsApplicationConfig();
+            CsApplicationData.Data = CsApplicationData.CreateEmptyAppDataWithDefaultUser();
+            CsUser user = new CsUser { Name = "Tester" };
+            user.CreateId();
+            CsApplicationData.Data.UserCollection.Add(user);
+            CsApplicationData.Data.CurrentUserId = user.Id;
+            FmLicenseManager.ValidInstallation = true;
+        }
+
+        public void Dispose()
+        {
+            FmLicenseManager.ValidInstallation = false;
+            CsApplicationData.Data = null;
+            CsApplicationConfig.Data = config;
+            FmInstPath.AlternativeUserApplicationDataPath = null;
+            try { Directory.Delete(dir, true); } catch { }
+        }
+
+        /// <summary>
+        /// Answers the next modal dialog of type T from a Forms timer and counts the dialogs answered.
+        /// </summary>
+        private static Timer AnswerDialogs<T>(Action<T> answer, Action counted) where T : Form
+        {
+            Timer timer = new Timer { Interval = 200 };
+            timer.Tick += (s, e) =>
+            {
+                T dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                if (dialog == null)
+                    return;
+                counted();
+                answer(dialog);
+            };
+            timer.Start();
+            return timer;
+        }
+
+        [Fact]
+        public void MenuHasAButtonPerGameAndEachOpensItsGame()
+        {
+            CsApplicationData.Data.ActionLog.LogRun(CsUser.CurrentUserId, MobileAppsHintId, true);
+            using (MainMenuForm menu = new MainMenuForm())
+            {
+                menu.Show();
+                Button[] buttons = menu.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<Button>().ToArray();
+                Assert.Equal(MainMenuForm.Games.Select(g => g.Item1).Concat(new[] { "Anwender", "Programm beenden" }), buttons.Select(b => b.Text));
+
+                Type[] expected =
+                {
+                    typeof(DordeNo.Tonspiel.Tonspiel), typeof(DordeNo.Luftballons.Luftballons), typeof(DordeNo.Ballonlandung.Ballonlandung),
+                    typeof(DordeNo.Wortkombination.Wortkombination), typeof(DordeNo.Textlesung.Textlesung), typeof(DordeNo.KopfrechnenVorlesen),
+                    typeof(DordeNo.PfadFinder), typeof(DordeNo.Wortpaare), typeof(DordeNo.WuerfelZaehlen), typeof(DordeNo.SymboleSuchen)
+                };
+                for (int game = 0; game < expected.Length; game++)
+                {
+                    Type opened = null;
+                    using (AnswerDialogs<GallaRenGameForm>(f => { opened = f.GetType(); f.Close(); }, () => { }))
+                        buttons[game].PerformClick();
+                    Assert.Equal(expected[game], opened);
+                }
+                menu.Close();
+            }
+        }
+
+        [Fact]
+        public void StartActionRunsOnceForAUserAndNotAgainAfterDontShowAgain()
+        {
+            int shown = 0;
+            using (AnswerDialogs<CsYesNoMessageDlg>(d => ((Button)d.Controls.Find("buttonNo", true)[0]).PerformClick(), () => shown++))
+            {
+                FmAppStartActions.Run();
+                Assert.Equal(1, shown);
+                Assert.True(CsApplicationData.Data.ActionLog.IsForbidden(CsUser.CurrentUserId, MobileAppsHintId));
+
+                FmAppStartActions.Run();
+                Assert.Equal(1, shown);
+            }
+
+            FmClientServerMode.IsActive = true;
+            try
+            {
+                CsApplicationData.Data.ActionLog.DeleteUser(CsUser.CurrentUserId);
+                FmAppStartActions.Run();
+                Assert.Equal(1, shown);
+            }
+            finally
+            {
+                FmClientServerMode.IsActive = false;
+            }
+        }
+
+        [Fact]
+        public void UserDataWrittenAtTheEndLoadsBackAtTheNextStart()
+        {
+            Program.LoadUserData();
+            int starts = CsApplicationData.Data.AppStartedCount;
+            CsUser user = new CsUser { Name = "Bernd" };
+            user.CreateId();
+            Assert.True(CsApplicationDataIO.InsertNewUser(user));
+            Assert.True(CsApplicationDataIO.Save());
+
+            CsApplicationData.Data = null;
+            Program.LoadUserData();
+            Assert.Equal(starts + 1, CsApplicationData.Data.AppStartedCount);
+            Assert.Equal("Bernd", CsApplicationData.Data.GetUserObject(user.Id).Name);
+        }
+    }
+}
