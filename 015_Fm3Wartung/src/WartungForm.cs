@@ -433,9 +433,11 @@ namespace Fm3Wartung
             {
                 // MessageBox auf welche kein Besitzer gesetzt werden kann
                 this.Enabled = false;
-                if ( ! CsPwdDlg.Ask(CsApplicationConfig.Data.Password) ) this.Close();
+                bool pwdOk = CsPwdDlg.Ask(CsApplicationConfig.Data.Password);
 
+                // Mono closes no disabled form, so the form is enabled before Close.
                 this.Enabled = true;
+                if ( ! pwdOk ) this.Close();
             }
         }
 

@@ -40,6 +40,8 @@ namespace LorroMex.Tests
 
         private static WartungForm ShowForm()
         {
+            // as at a start: the configuration comes from its file (OnShown loads it)
+            CsApplicationConfig.Data = null;
             WartungForm form = new WartungForm();
             form.Show();
             Application.DoEvents();
@@ -260,6 +262,83 @@ namespace LorroMex.Tests
                     File.Delete(program);
                 }
             }
+        }
+
+        /// <summary>Shows the tool with a password in the configuration file and types the given entry.</summary>
+        private static bool StaysOpenWithPassword(string entry)
+        {
+            Timer timer = new Timer { Interval = 100 };
+            timer.Tick += delegate
+            {
+                CsPwdDlg dlg = Application.OpenForms.OfType<CsPwdDlg>().FirstOrDefault(f => f.Visible);
+                if (dlg == null)
+                    return;
+                timer.Stop();
+                dlg.Controls.Find("textBoxPwd", true)[0].Text = entry;
+                dlg.AcceptButton.PerformClick();
+            };
+            using (timer)
+            {
+                timer.Start();
+                WartungForm form = ShowForm();
+                Pump(() => !timer.Enabled, 10000);
+                Application.DoEvents();
+                bool open = !form.IsDisposed;
+                if (open)
+                    form.Close();
+                return open;
+            }
+        }
+
+        [Fact]
+        public void PasswordInTheConfiguration_IsAskedAtStartAndAWrongOneClosesTheTool()
+        {
+            string file = CsApplicationConfig.GetPath();
+            byte[] before = File.Exists(file) ? File.ReadAllBytes(file) : null;
+            CsApplicationConfig oldData = CsApplicationConfig.Data;
+            try
+            {
+                CsApplicationConfig.Data = new CsApplicationConfig { Password = "geheim" };
+                CsApplicationConfig.Data.Save();
+
+                Assert.False(StaysOpenWithPassword("falsch"));
+                Assert.True(StaysOpenWithPassword("geheim"));
+            }
+            finally
+            {
+                if (before != null)
+                    File.WriteAllBytes(file, before);
+                else
+                    File.Delete(file);
+                CsApplicationConfig.Data = oldData;
+            }
+        }
+
+        [Fact]
+        public void SeriennummerAnzeigen_WithoutLicenceFileStopsAtTheLicenceCheck()
+        {
+            Assert.False(File.Exists(FmInstPath.LicenseFile));
+            string message = null;
+            Timer timer = new Timer { Interval = 100 };
+            timer.Tick += delegate
+            {
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                {
+                    message = box.Controls.Cast<Control>().Aggregate(box.Text, (t, c) => t + " " + c.Text);
+                    message += " " + box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
+                    box.Controls.OfType<Button>().First(b => b.Text == "OK").PerformClick();
+                }
+            };
+            using (timer)
+            {
+                timer.Start();
+                WartungForm form = ShowForm();
+                Assert.ThrowsAny<Exception>(() => Button(form, "buttonShowSerNum").PerformClick());
+                form.Close();
+            }
+
+            Assert.Contains("Keine Lizenzdatei!", message);
+            Assert.Empty(Application.OpenForms.OfType<LorroMex.SerNum.SerialNumberDeleteForm>());
         }
     }
 }
