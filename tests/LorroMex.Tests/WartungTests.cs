@@ -156,11 +156,24 @@ namespace LorroMex.Tests
             }
         }
 
-        [Fact]
-        public void LogAnzeigen_ShowsTheLogFile()
+        private static string CommandLine(Process p)
         {
-            if (!File.Exists(FmGamePath.LogFile))
-                File.AppendAllText(FmGamePath.LogFile, string.Empty);
+            try
+            {
+                return File.ReadAllText("/proc/" + p.Id + "/cmdline");
+            }
+            catch (Exception)
+            {
+                return string.Empty;
+            }
+        }
+
+        /// <summary>
+        /// Clicks the button with the stand-ins of stubs/bin (notepad.exe, explorer.exe) first in PATH
+        /// and returns the process it started: the one whose command line holds all the given parts.
+        /// </summary>
+        private static Process ClickAndFindStarted(string button, out bool closedItself, params string[] parts)
+        {
             string root = AppDomain.CurrentDomain.BaseDirectory;
             while (!File.Exists(Path.Combine(root, "LorroMex.sln")))
                 root = Path.GetDirectoryName(root.TrimEnd('/'));
@@ -169,24 +182,58 @@ namespace LorroMex.Tests
             try
             {
                 WartungForm form = ShowForm();
-                Button(form, "buttonOpenLog").PerformClick();
-                form.Close();
+                Button(form, button).PerformClick();
+                closedItself = form.IsDisposed;
+                if (!closedItself)
+                    form.Close();
 
-                // the editor stand-in shows the file in an X window (xmessage)
-                Process shown = null;
-                Pump(delegate
-                {
-                    foreach (Process p in Process.GetProcesses().Where(x => Path.GetFileName(x.ProcessName) == "xmessage"))
-                        if (File.ReadAllText("/proc/" + p.Id + "/cmdline").Contains(FmGamePath.LogFile))
-                            shown = p;
-                    return shown != null;
-                }, 10000);
-                Assert.NotNull(shown);
-                shown.Kill();
+                Process started = null;
+                Pump(() => (started = Process.GetProcesses().FirstOrDefault(p => parts.All(CommandLine(p).Contains))) != null, 10000);
+                return started;
             }
             finally
             {
                 Environment.SetEnvironmentVariable("PATH", oldPath);
+            }
+        }
+
+        [Fact]
+        public void LogAnzeigen_ShowsTheLogFile()
+        {
+            if (!File.Exists(FmGamePath.LogFile))
+                File.AppendAllText(FmGamePath.LogFile, string.Empty);
+
+            // the editor stand-in shows the file in an X window (xmessage)
+            bool closed;
+            Process shown = ClickAndFindStarted("buttonOpenLog", out closed, "xmessage", "\0" + FmGamePath.LogFile);
+            Assert.NotNull(shown);
+            shown.Kill();
+        }
+
+        [Fact]
+        public void LogVerzeichnis_OpensTheLogFolder()
+        {
+            if (!File.Exists(FmGamePath.LogFile))
+                File.AppendAllText(FmGamePath.LogFile, string.Empty);
+
+            // the Explorer stand-in lists the folder in an X window titled with it
+            bool closed;
+            Process shown = ClickAndFindStarted("buttonExplorerLog", out closed, "xmessage", "-title\0" + Path.GetDirectoryName(FmGamePath.LogFile) + "\0");
+            Assert.NotNull(shown);
+            shown.Kill();
+        }
+
+        [Fact]
+        public void Programmaktualisierung_StartsFmUpdateCheckAndClosesTheTool()
+        {
+            using (new WebStandIn())
+            using (AnswerBoxes())
+            {
+                bool closed;
+                Process started = ClickAndFindStarted("buttonCheckUpdate", out closed, FmInstPath.CheckUpdateProgPath);
+                Assert.NotNull(started);
+                started.Kill();
+                Assert.True(closed);
             }
         }
 
