@@ -310,7 +310,8 @@ namespace Fm3Wartung
         {
             ResetStateLabel();
 
-            System.Diagnostics.Process.Start("explorer.exe", ComGamePath.ApplicationData);            
+            // Quoted, so the path's backslashes reach the program (Mono's argument parsing drops unquoted ones).
+            System.Diagnostics.Process.Start("explorer.exe", "\"" + ComGamePath.ApplicationData + "\"");            
         }
 
         private void ButtonSendAppData_Click(object sender, EventArgs e)

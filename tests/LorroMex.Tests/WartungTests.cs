@@ -169,7 +169,7 @@ namespace LorroMex.Tests
         }
 
         /// <summary>
-        /// Clicks the button with the stand-ins of stubs/bin (notepad.exe, explorer.exe) first in PATH
+        /// Clicks the button with the stand-ins of stubs/Shell (notepad.exe, explorer.exe) first in PATH
         /// and returns the process it started: the one whose command line holds all the given parts.
         /// </summary>
         private static Process ClickAndFindStarted(string button, out bool closedItself, params string[] parts)
@@ -178,7 +178,7 @@ namespace LorroMex.Tests
             while (!File.Exists(Path.Combine(root, "LorroMex.sln")))
                 root = Path.GetDirectoryName(root.TrimEnd('/'));
             string oldPath = Environment.GetEnvironmentVariable("PATH");
-            Environment.SetEnvironmentVariable("PATH", Path.Combine(root, "stubs", "bin") + ":" + oldPath);
+            Environment.SetEnvironmentVariable("PATH", Path.Combine(root, "stubs", "Shell") + ":" + oldPath);
             try
             {
                 WartungForm form = ShowForm();
@@ -221,6 +221,27 @@ namespace LorroMex.Tests
             Process shown = ClickAndFindStarted("buttonExplorerLog", out closed, "xmessage", "-title\0" + Path.GetDirectoryName(FmGamePath.LogFile) + "\0");
             Assert.NotNull(shown);
             shown.Kill();
+        }
+
+        [Fact]
+        public void UebungsdatenVerzeichnis_OpensTheFolderOfTheBackslashPath()
+        {
+            string appData = CsApplicationDataSingleUser.GetPath();
+            bool existed = File.Exists(appData);
+            if (!existed)
+                Assert.True(CsApplicationDataSingleUser.Save(CsApplicationData.CreateEmptyAppDataWithDefaultUser()));
+            try
+            {
+                bool closed;
+                Process shown = ClickAndFindStarted("buttonExplorerAppData", out closed, "xmessage", "-title\0" + FmGamePath.ApplicationData.Replace('\\', '/') + "\0");
+                Assert.NotNull(shown);
+                shown.Kill();
+            }
+            finally
+            {
+                if (!existed)
+                    File.Delete(appData);
+            }
         }
 
         [Fact]
