@@ -25,6 +25,8 @@ namespace LorroMex.Tests
             appData = Path.Combine(dir, "AppData.xml");
             csv = Path.Combine(dir, "Daten.csv");
 
+            // the single-user program writes the file (as a fresh process starts)
+            FmClientServerMode.IsActive = false;
             CsApplicationData data = CsApplicationData.CreateEmptyAppDataWithDefaultUser();
             CsUser anna = new CsUser { Name = "Anna" };
             anna.CreateId();
