@@ -16,37 +16,10 @@ namespace LorroMex.Tests
     /// from the user's data file. Needs the installed data (setup/install.sh).
     /// </summary>
     [Collection("Data")]
-    public class GameTests1 : IDisposable
+    public class GameTests1 : BehindLicenceCheck
     {
-        private readonly string dir;
-        private readonly string userId;
-        private readonly CsApplicationConfig config;
-
-        public GameTests1()
+        public GameTests1() : base("games1")
         {
-            dir = Path.Combine(Path.GetTempPath(), "games1-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            FmInstPath.AlternativeUserApplicationDataPath = dir;
-            // As loaded at program start; no automatic highscore dialog waits for a person.
-            config = CsApplicationConfig.Data;
-            CsApplicationConfig.Data = new CsApplicationConfig();
-            CsApplicationConfig.Data.ShowAutomaticHighscore = false;
-            CsApplicationData.Data = CsApplicationData.CreateEmptyAppDataWithDefaultUser();
-            CsUser user = new CsUser();
-            user.Name = "Tester";
-            userId = user.CreateId();
-            CsApplicationData.Data.UserCollection.Add(user);
-            CsApplicationData.Data.CurrentUserId = userId;
-            FmLicenseManager.ValidInstallation = true;
-        }
-
-        public void Dispose()
-        {
-            FmLicenseManager.ValidInstallation = false;
-            CsApplicationData.Data = null;
-            CsApplicationConfig.Data = config;
-            FmInstPath.AlternativeUserApplicationDataPath = null;
-            try { Directory.Delete(dir, true); } catch { }
         }
 
         #region Helpers
@@ -80,30 +53,15 @@ namespace LorroMex.Tests
             return true;
         }
 
-        /// <summary>
-        /// The results of a game as saved in the user's data file.
-        /// </summary>
-        private CsPlayDataBase[] SavedResults(EsGames game)
-        {
-            CsApplicationData saved = CsApplicationDataSingleUser.Load(CsApplicationDataSingleUser.GetPath());
-            return saved.AllPlayData[game].PlayResults.Cast<CsPlayDataBase>().Where(r => r.UserID == userId).ToArray();
-        }
         #endregion
 
         /// <summary>
-        /// A silent 8-bit mono WAV of the given length.
+        /// A silent WAV of the given length in the test folder.
         /// </summary>
         private string SilentWav(string name, double seconds)
         {
-            int rate = 11025, n = (int)(rate * seconds);
             string path = Path.Combine(dir, name);
-            using (BinaryWriter w = new BinaryWriter(File.Create(path)))
-            {
-                w.Write(System.Text.Encoding.ASCII.GetBytes("RIFF")); w.Write(36 + n);
-                w.Write(System.Text.Encoding.ASCII.GetBytes("WAVEfmt ")); w.Write(16); w.Write((short)1); w.Write((short)1);
-                w.Write(rate); w.Write(rate); w.Write((short)1); w.Write((short)8);
-                w.Write(System.Text.Encoding.ASCII.GetBytes("data")); w.Write(n); w.Write(Enumerable.Repeat((byte)128, n).ToArray());
-            }
+            LibraryTests.WriteSilentWave(path, seconds);
             return path;
         }
 

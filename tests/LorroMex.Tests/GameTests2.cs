@@ -16,36 +16,12 @@ namespace LorroMex.Tests
     /// wird das gespeicherte Ergebnis gelesen.
     /// </summary>
     [Collection("Data")]
-    public class GameTests2 : IDisposable
+    public class GameTests2 : BehindLicenceCheck
     {
         const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
-        private readonly string dir;
-        private readonly CsApplicationConfig config;
 
-        public GameTests2()
+        public GameTests2() : base("games2")
         {
-            dir = Path.Combine(Path.GetTempPath(), "games2-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            FmInstPath.AlternativeUserApplicationDataPath = dir;
-            config = CsApplicationConfig.Data;
-            CsApplicationConfig.Data = new CsApplicationConfig();
-            CsApplicationConfig.Data.ShowAutomaticHighscore = false;
-            CsApplicationData.Data = CsApplicationData.CreateEmptyAppDataWithDefaultUser();
-            CsUser user = new CsUser();
-            user.Name = "Tester";
-            CsApplicationData.Data.UserCollection.Add(user);
-            CsApplicationData.Data.CurrentUserId = user.CreateId();
-            // Das setzt die Lizenzprüfung beim Programmstart
-            FmLicenseManager.ValidInstallation = true;
-        }
-
-        public void Dispose()
-        {
-            FmLicenseManager.ValidInstallation = false;
-            CsApplicationData.Data = null;
-            CsApplicationConfig.Data = config;
-            FmInstPath.AlternativeUserApplicationDataPath = null;
-            try { Directory.Delete(dir, true); } catch { }
         }
 
         static T Field<T>(object o, string name)

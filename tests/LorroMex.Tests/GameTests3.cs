@@ -16,38 +16,12 @@ namespace LorroMex.Tests
     /// danach wird das gespeicherte Ergebnis gelesen.
     /// </summary>
     [Collection("Data")]
-    public class GameTests3 : IDisposable
+    public class GameTests3 : BehindLicenceCheck
     {
         const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
-        private readonly string dir;
-        private readonly string userId;
-        private readonly CsApplicationConfig config;
 
-        public GameTests3()
+        public GameTests3() : base("games3")
         {
-            dir = Path.Combine(Path.GetTempPath(), "games3-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            FmInstPath.AlternativeUserApplicationDataPath = dir;
-            config = CsApplicationConfig.Data;
-            CsApplicationConfig.Data = new CsApplicationConfig();
-            CsApplicationConfig.Data.ShowAutomaticHighscore = false;
-            CsApplicationData.Data = CsApplicationData.CreateEmptyAppDataWithDefaultUser();
-            CsUser user = new CsUser();
-            user.Name = "Tester";
-            userId = user.CreateId();
-            CsApplicationData.Data.UserCollection.Add(user);
-            CsApplicationData.Data.CurrentUserId = userId;
-            // Das setzt die Lizenzprüfung beim Programmstart
-            FmLicenseManager.ValidInstallation = true;
-        }
-
-        public void Dispose()
-        {
-            FmLicenseManager.ValidInstallation = false;
-            CsApplicationData.Data = null;
-            CsApplicationConfig.Data = config;
-            FmInstPath.AlternativeUserApplicationDataPath = null;
-            try { Directory.Delete(dir, true); } catch { }
         }
 
         static object Field(object o, string name)
@@ -81,14 +55,6 @@ namespace LorroMex.Tests
             form.Dispose();
         }
 
-        /// <summary>
-        /// Die Ergebnisse eines Spiels, wie sie in der Datei des Anwenders gespeichert sind.
-        /// </summary>
-        private CsPlayDataBase[] SavedResults(EsGames game)
-        {
-            CsApplicationData saved = CsApplicationDataSingleUser.Load(CsApplicationDataSingleUser.GetPath());
-            return saved.AllPlayData[game].PlayResults.Cast<CsPlayDataBase>().Where(r => r.UserID == userId).ToArray();
-        }
 
         /// <summary>
         /// Marks every equal pair and one pair with a difference: all found, one error, so the

@@ -13,34 +13,12 @@ namespace LorroMex.Tests
     /// LorroMex.exe behind the licence check: the test sets what the check sets.
     /// </summary>
     [Collection("Data")]
-    public class MainProgramTests : IDisposable
+    public class MainProgramTests : BehindLicenceCheck
     {
         private const int MobileAppsHintId = 2014102;
-        private readonly string dir;
-        private readonly CsApplicationConfig config;
 
-        public MainProgramTests()
+        public MainProgramTests() : base("main")
         {
-            dir = Path.Combine(Path.GetTempPath(), "main-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            FmInstPath.AlternativeUserApplicationDataPath = dir;
-            config = CsApplicationConfig.Data;
-            CsApplicationConfig.Data = new CsApplicationConfig();
-            CsApplicationData.Data = CsApplicationData.CreateEmptyAppDataWithDefaultUser();
-            CsUser user = new CsUser { Name = "Tester" };
-            user.CreateId();
-            CsApplicationData.Data.UserCollection.Add(user);
-            CsApplicationData.Data.CurrentUserId = user.Id;
-            FmLicenseManager.ValidInstallation = true;
-        }
-
-        public void Dispose()
-        {
-            FmLicenseManager.ValidInstallation = false;
-            CsApplicationData.Data = null;
-            CsApplicationConfig.Data = config;
-            FmInstPath.AlternativeUserApplicationDataPath = null;
-            try { Directory.Delete(dir, true); } catch { }
         }
 
         /// <summary>
