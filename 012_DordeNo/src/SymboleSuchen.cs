@@ -125,8 +125,8 @@ namespace DordeNo
             Result.Points = Übung.ElemCollection.GetPoints(DateTime.Now - StartZeit, Result.Level);
             SpeechCol.EnqueueWave(Result.Successful ? "Richtig" : "Falsch");
 
-            // Die Fehlerzahl bestimmt den nächsten Level
-            GameLevel.NumErrors = Übung.ElemCollection.NumErrors;
+            // Die Fehlerzahl (falsche Klicks und nicht gefundene Elemente) bestimmt den nächsten Level
+            GameLevel.NumErrors = Übung.ElemCollection.NumErrors + Übung.ElemCollection.NumElementsNotFound;
             SavePlayResult(Result);
             GameLevel.ComputeNextLevel(Result, 0, false);
         }

@@ -67,6 +67,7 @@ namespace DordeNo
         {
             InitializeComponent();
             TimerHelp.Stop();
+            TimerHelp.Tick += new EventHandler(timerHelp_Tick);
             Punkte.BackgroundImageFile = System.IO.Path.Combine(FmGamePath.GetCurrentInternationalGameData(this.GetType()), "PunkteBack.png");
             Punkte.NumberImageFile = System.IO.Path.Combine(FmGamePath.GetCurrentInternationalGameData(this.GetType()), "Ziffern.png");
             Stoppuhr.BackgroundImageFile = System.IO.Path.Combine(FmGamePath.GetCurrentInternationalGameData(this.GetType()), "StoppuhrBack.png");
@@ -103,6 +104,7 @@ namespace DordeNo
             GameLevelWertebereich.AddLevel(new LevelParameterWerte(" Zahlen bis 90", false, 90));
             GameLevelWertebereich.AddLevel(new LevelParameterWerte(" Zahlen bis 100", false, 100));
             GameLevelWertebereich.LevelSelection = controlWertebereich;
+            GameLevelWertebereich.ActivateDefaultLevel();
         }
         protected override void Dispose(bool disposing)
         {

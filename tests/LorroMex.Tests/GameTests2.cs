@@ -218,9 +218,12 @@ namespace LorroMex.Tests
             finally { form.Close(); }
         }
 
-        /// <summary>The right sum scores the sum plus 2 per number and shows the result panel.</summary>
+        /// <summary>
+        /// The right sum scores the sum plus 2 per number and shows the result panel; opened again
+        /// (as the menu opens a new form), the game starts a round in the default number range.
+        /// </summary>
         [Fact]
-        public void Kopfrechnen_RightSum_SavesSumPlusTwoPerNumber()
+        public void Kopfrechnen_RightSum_SavesSumPlusTwoPerNumberAndNextOpeningStarts()
         {
             var form = Open<DordeNo.KopfrechnenVorlesen>();
             try
@@ -234,6 +237,14 @@ namespace LorroMex.Tests
                 Assert.True(result.Successful);
                 Assert.Equal(summe + 3 * 2, result.Points);
                 Assert.True(Field<Panel>(form, "panelErgebnis").Visible);
+            }
+            finally { form.Close(); }
+
+            form = Open<DordeNo.KopfrechnenVorlesen>();
+            try
+            {
+                Handler(form, "buttonStart_Click");
+                Assert.InRange(Assert.Single(Field<ArrayList>(form, "VorgeleseneZahlen").Cast<int>()), 1, 10);
             }
             finally { form.Close(); }
         }

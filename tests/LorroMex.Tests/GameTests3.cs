@@ -159,6 +159,27 @@ namespace LorroMex.Tests
         }
 
         /// <summary>
+        /// "Fertig" without a click: the symbols not found count as errors, so the failure is saved
+        /// and the level does not rise.
+        /// </summary>
+        [Fact]
+        public void SymboleSuchen_FertigWithoutClick_SavesFailureAndKeepsLevel()
+        {
+            var form = Open<DordeNo.SymboleSuchen>();
+            try
+            {
+                var level = (CsGameLevel)Field(form, "GameLevel");
+                level.CurrentLevel = level.GetLevelParameter(0);
+                Handler(form, "buttonStart_Click");
+                Handler(form, "buttonFertig_Click");
+
+                Assert.False(Assert.Single(SavedResults(EsGames.SymboleSuchen)).Successful);
+                Assert.Equal(0, level.CurrentLevel.Level);
+            }
+            finally { Close(form); }
+        }
+
+        /// <summary>
         /// Learns the path, clicks one wrong field and then the path: the error is counted and
         /// the solved task saves its points.
         /// </summary>

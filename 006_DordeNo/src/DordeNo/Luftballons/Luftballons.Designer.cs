@@ -113,7 +113,7 @@ namespace DordeNo.Luftballons {
             this.labelHinweis.Font = new System.Drawing.Font("Microsoft Sans Serif", 21.75F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.labelHinweis.Location = new System.Drawing.Point(165, 426);
             this.labelHinweis.Name = "labelHinweis";
-            this.labelHinweis.Size = new System.Drawing.Size(462, 33);
+            this.labelHinweis.Size = new System.Drawing.Size(462, 40);
             this.labelHinweis.TabIndex = 54;
             this.labelHinweis.Text = "Keine weißen Ballons!";
             this.labelHinweis.TextAlign = System.Drawing.ContentAlignment.TopCenter;

@@ -556,11 +556,11 @@ namespace GallaRen.Controls
         protected override void OnMouseUp(MouseEventArgs mevent)
         {
             this.isPressed = false;
-            this.Capture = false;
             // Repaints before the base raises MouseUp, so handlers see the released look already
             // requested.
             Invalidate();
             base.OnMouseUp(mevent);
+            this.Capture = false;
         }
 
 
