@@ -405,6 +405,7 @@ namespace GallaRen.Controls
             listBoxUser.Name = "listBoxUser";
             listBoxUser.Sorted = true;
             toolTip1.SetToolTip(listBoxUser, resources.GetString("listBoxUser.ToolTip"));
+            listBoxUser.SelectedIndexChanged += ListBoxUser_SelectedIndexChanged;
             // 
             // groupBox1
             // 
