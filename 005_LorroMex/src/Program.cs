@@ -40,7 +40,7 @@ namespace LorroMex
 
       try
       {
-        RegisterGames();
+        CsGameProperties.AddAllGames();
         LoadUserData();
 
         if (FmLicenseManager.HasSerialNumber)
@@ -56,28 +56,6 @@ namespace LorroMex
         if (FmClientServerMode.IsActive)
           FmServerManager.Disconnect();
       }
-    }
-
-    /// <summary>
-    /// Die Spiele mit Titel und Flags anmelden, wie FmExporter sie anmeldet (Highscore, Statistik,
-    /// Level); alle vierzehn, denn das automatische Tagesprogramm wählt die Ids 1 bis Games.Count.
-    /// </summary>
-    internal static void RegisterGames()
-    {
-      CsGameProperties.Add(EsGames.Ballonjagd, "Ballonjagd", false, false, true);
-      CsGameProperties.Add(EsGames.Ballonlandung, "Ballonlandung", false, true, true);
-      CsGameProperties.Add(EsGames.Einkaufsliste, "Einkaufsliste", true, false, true);
-      CsGameProperties.Add(EsGames.FastClick, "Der schnelle Klick", false, false, true);
-      CsGameProperties.Add(EsGames.Tonspiel, "Melodiespiel", true, false, true);
-      CsGameProperties.Add(EsGames.Wortanfang, "Wortanfang suchen", false, false, false);
-      CsGameProperties.Add(EsGames.Zitate, "Zitate", false, false, false);
-      CsGameProperties.Add(EsGames.Kopfrechnen, "Kopfrechnen", true, true, true);
-      CsGameProperties.Add(EsGames.Zahlenkette, "Zahlenkette", true, false, true);
-      CsGameProperties.Add(EsGames.GesichterMerken, "Gesichter merken", false, false, true);
-      CsGameProperties.Add(EsGames.WuerfelZaehlen, "Würfel zählen", false, false, true);
-      CsGameProperties.Add(EsGames.SymboleSuchen, "Symbole suchen", false, false, true);
-      CsGameProperties.Add(EsGames.Wortpaare, "Buchstabenpaare", false, false, true);
-      CsGameProperties.Add(EsGames.PfadFinder, "Pfadfinder", false, false, true);
     }
 
     /// <summary>

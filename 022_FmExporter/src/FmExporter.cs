@@ -10,23 +10,10 @@ namespace FmExporter {
 		#region Konstruktor
 
 		/// <summary>
-		/// Only games registered here are exported, in this order.
+		/// Only the games registered by CsGameProperties.AddAllGames are exported, in its order.
 		/// </summary>
 		public FmExporter() {
-			CsGameProperties.Add(EsGames.Ballonjagd, "Ballonjagd", false, false, true);
-			CsGameProperties.Add(EsGames.Ballonlandung, "Ballonlandung", false, true, true);
-			CsGameProperties.Add(EsGames.Einkaufsliste, "Einkaufsliste", true, false, true);
-			CsGameProperties.Add(EsGames.FastClick, "Der schnelle Klick", false, false, true);
-			CsGameProperties.Add(EsGames.Tonspiel, "Melodiespiel", true, false, true);
-			CsGameProperties.Add(EsGames.Wortanfang, "Wortanfang suchen", false, false, false);
-			CsGameProperties.Add(EsGames.Zitate, "Zitate", false, false, false);
-			CsGameProperties.Add(EsGames.Kopfrechnen, "Kopfrechnen", true, true, true);
-			CsGameProperties.Add(EsGames.Zahlenkette, "Zahlenkette", true, false, true);
-			CsGameProperties.Add(EsGames.GesichterMerken, "Gesichter merken", false, false, true);
-			CsGameProperties.Add(EsGames.WuerfelZaehlen, "Würfel zählen", false, false, true);
-			CsGameProperties.Add(EsGames.SymboleSuchen, "Symbole suchen", false, false, true);
-			CsGameProperties.Add(EsGames.Wortpaare, "Buchstabenpaare", false, false, true);
-			CsGameProperties.Add(EsGames.PfadFinder, "Pfadfinder", false, false, true);
+			CsGameProperties.AddAllGames();
 		}
 
 		#endregion

@@ -144,7 +144,7 @@ namespace LorroMex.Tests
         {
             CsUser user = AddUser("Erika");
             CsApplicationDataIO.ChangeUser(user);
-            Program.RegisterGames();
+            CsGameProperties.AddAllGames();
             AddResult(EsGames.Ballonjagd, user, 20, DateTime.Now.AddMinutes(-2));
             AddResult(EsGames.Ballonjagd, user, 50, DateTime.Now.AddMinutes(-1));
 

@@ -76,7 +76,7 @@ namespace LorroMex.Tests
         public void RegisteredGamesLetTheAutomaticDailyProgrammeStartAndFillTheStatistics()
         {
             CsGameProperties.Games.Clear();
-            Program.RegisterGames();
+            CsGameProperties.AddAllGames();
             CsUser user = new CsUser { Name = "Anna" };
             user.CreateId();
             user.Tagesprogramm.AutomatischStarten = true;

@@ -52,6 +52,28 @@ namespace GallaRen.Data
 			CsGameProperties CsGameProp = new CsGameProperties(GameId, name, ComputeMaxValue, ShowSuccess, ShowHighScore );
 			Games.Add(CsGameProp);
 		}
+
+		/// <summary>
+		/// Alle Spiele mit Titel und Flags anmelden (Hauptprogramm und Export); alle vierzehn, denn
+		/// das automatische Tagesprogramm wählt die Ids 1 bis Games.Count.
+		/// </summary>
+		public static void AddAllGames()
+		{
+			Add(EsGames.Ballonjagd, "Ballonjagd", false, false, true);
+			Add(EsGames.Ballonlandung, "Ballonlandung", false, true, true);
+			Add(EsGames.Einkaufsliste, "Einkaufsliste", true, false, true);
+			Add(EsGames.FastClick, "Der schnelle Klick", false, false, true);
+			Add(EsGames.Tonspiel, "Melodiespiel", true, false, true);
+			Add(EsGames.Wortanfang, "Wortanfang suchen", false, false, false);
+			Add(EsGames.Zitate, "Zitate", false, false, false);
+			Add(EsGames.Kopfrechnen, "Kopfrechnen", true, true, true);
+			Add(EsGames.Zahlenkette, "Zahlenkette", true, false, true);
+			Add(EsGames.GesichterMerken, "Gesichter merken", false, false, true);
+			Add(EsGames.WuerfelZaehlen, "Würfel zählen", false, false, true);
+			Add(EsGames.SymboleSuchen, "Symbole suchen", false, false, true);
+			Add(EsGames.Wortpaare, "Buchstabenpaare", false, false, true);
+			Add(EsGames.PfadFinder, "Pfadfinder", false, false, true);
+		}
 	
 	
 		/// <summary>
