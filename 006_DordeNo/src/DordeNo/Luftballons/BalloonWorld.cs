@@ -206,12 +206,12 @@ namespace DordeNo.Luftballons
                 Resources = new BalloonResource[Images.GetLength(0)];
                 // The order of Resources differs from the order of Images. Anything indexing by
                 // position must use Resources, which carries the colour.
-                Resources[0] = new BalloonResource(BalloonColor.grün,"grünen", errorSound, popSound, Images[2], 0, 5, PointSprite.ErrorFrame, PointSprite.ErrorPoints);
-                Resources[1] = new BalloonResource(BalloonColor.blau,"blauen", errorSound, popSound, Images[3], 1, 10, PointSprite.ErrorFrame, PointSprite.ErrorPoints);
-                Resources[2] = new BalloonResource(BalloonColor.weiss,"weißen", errorSound, popSound, Images[4], 3, 15, PointSprite.ErrorFrame, PointSprite.ErrorPoints);
-                Resources[3] = new BalloonResource(BalloonColor.orange,"orangenen", errorSound, popSound, Images[0], 3, 20, PointSprite.ErrorFrame, PointSprite.ErrorPoints);
-                Resources[4] = new BalloonResource(BalloonColor.gelb,"gelben", errorSound, popSound, Images[1], 4, 25, PointSprite.ErrorFrame, PointSprite.ErrorPoints);
-                Resources[5] = new BalloonResource(BalloonColor.rot,"roten", errorSound, popSound, Images[5], 5, 30, PointSprite.ErrorFrame, PointSprite.ErrorPoints);
+                Resources[0] = new BalloonResource(BalloonColor.grün,"grünen", popSound, errorSound, Images[2], 0, 5, PointSprite.ErrorFrame, PointSprite.ErrorPoints);
+                Resources[1] = new BalloonResource(BalloonColor.blau,"blauen", popSound, errorSound, Images[3], 1, 10, PointSprite.ErrorFrame, PointSprite.ErrorPoints);
+                Resources[2] = new BalloonResource(BalloonColor.weiss,"weißen", popSound, errorSound, Images[4], 3, 15, PointSprite.ErrorFrame, PointSprite.ErrorPoints);
+                Resources[3] = new BalloonResource(BalloonColor.orange,"orangenen", popSound, errorSound, Images[0], 3, 20, PointSprite.ErrorFrame, PointSprite.ErrorPoints);
+                Resources[4] = new BalloonResource(BalloonColor.gelb,"gelben", popSound, errorSound, Images[1], 4, 25, PointSprite.ErrorFrame, PointSprite.ErrorPoints);
+                Resources[5] = new BalloonResource(BalloonColor.rot,"roten", popSound, errorSound, Images[5], 5, 30, PointSprite.ErrorFrame, PointSprite.ErrorPoints);
 
                 // Start stays true while the first balloons are made, so each sprite pauses 45 ms
                 // while choosing its random start values.
