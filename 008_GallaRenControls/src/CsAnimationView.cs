@@ -349,7 +349,7 @@ namespace GallaRen.Controls
             else
             {
                 Brush Brush = new SolidBrush(this.BackColor);
-                viewBackGraphics.FillRectangle(Brush, 0, 0, scaledBackgroundImage.Width, scaledBackgroundImage.Height);
+                viewBackGraphics.FillRectangle(Brush, 0, 0, ViewWidth, ViewHeight);
                 Brush.Dispose();
             }
         }
