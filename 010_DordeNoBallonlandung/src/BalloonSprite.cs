@@ -98,7 +98,7 @@ namespace DordeNo.Ballonlandung
 				this.Tacho.CurrentValue = this.GetSpeedY();
 				
 			// Ziel getroffen?
-			if	(! this.Absaufen && this.DestRect.X + this.DestRect.Width /2 > this.Ziel.DestRect.X + 14 &&
+			if	(! this.Absaufen && ! this.Absturz && this.DestRect.X + this.DestRect.Width /2 > this.Ziel.DestRect.X + 14 &&
 			    this.DestRect.X + this.DestRect.Width /2 < this.Ziel.DestRect.X + 102 &&
 			    this.DestRect.Bottom >= this.Ziel.DestRect.Y + 10)
 			{

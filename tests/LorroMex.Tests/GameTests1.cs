@@ -203,5 +203,35 @@ namespace LorroMex.Tests
                 form.Dispose();
             }
         }
+
+        /// <summary>
+        /// A balloon that hits the top edge and then falls onto the pad ends the round once, as a
+        /// failure.
+        /// </summary>
+        [Fact]
+        public void Ballonlandung_TopCrashThenFallOntoThePad_SavesOneFailure()
+        {
+            var form = new DordeNo.Ballonlandung.Ballonlandung();
+            try
+            {
+                form.Show();
+                Application.DoEvents();
+                Click(form, "ButtonStart_Click");
+                var world = Field<DordeNo.Ballonlandung.BalloonWorld>(form, "AnimWorld");
+                var balloon = world.Balloon;
+
+                // Without wind, centred over the pad and just past the top edge.
+                balloon.ChangeSpeed(0, 0);
+                balloon.ChangePosition(world.Ziel.DestRect.X + 58 - balloon.DestRect.Width / 2, -1);
+                Assert.True(PumpUntil(() => SavedResults(EsGames.Ballonlandung).Length > 1 || balloon.DestRect.Top > world.ClientRectangle.Bottom, 30000));
+
+                Assert.False(Assert.Single(SavedResults(EsGames.Ballonlandung)).Successful);
+            }
+            finally
+            {
+                form.Close();
+                form.Dispose();
+            }
+        }
     }
 }
