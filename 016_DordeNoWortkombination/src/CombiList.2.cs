@@ -110,6 +110,7 @@ namespace DordeNo.Wortkombination
 				_listPostfix2.RemoveAt( Index );
 
 				int before = _listPostfix1.Count;
+				bool found = false;
 				// suche nach gleich endendem prefix
 				for( Index = 0; Index < _listPostfix1.Count; )
 				{
@@ -117,7 +118,8 @@ namespace DordeNo.Wortkombination
 
 					if( _Prefix[ 0 ] == Dummy[ Dummy.Length - 1 ] )
 					{
-						// Only a zero Timeout removes entries, and only that can end the loop
+						found = true;
+						// Only a zero Timeout removes entries; any match ends the loop
 						// through the break below.
 						if( Timeout == 0 )
 						{
@@ -131,7 +133,7 @@ namespace DordeNo.Wortkombination
 				}
 
 				// gefunden
-				if( before != _listPostfix1.Count )
+				if( found || before != _listPostfix1.Count )
 					break;
 			}
 
