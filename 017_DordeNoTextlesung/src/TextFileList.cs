@@ -22,6 +22,9 @@ public class TextFileList: CsGameAdmin {
   } // TextFileList
 
 
+  private static bool ReplacingUserFile;
+
+
   /// <summary>
   /// If the user file cannot be read, it is replaced from the admin file and read again. If that
   /// fails too, an empty list is used.
@@ -35,7 +38,14 @@ public class TextFileList: CsGameAdmin {
     tfl=FmBinarySerializer.Deserialize(Path) as TextFileList;
 
     if(tfl==null) {
-      ReplaceUserFile();
+      if(!ReplacingUserFile) {
+        ReplacingUserFile=true;
+        try {
+          ReplaceUserFile();
+        } finally {
+          ReplacingUserFile=false;
+        } // finally
+      } // if
       tfl=FmBinarySerializer.Deserialize(Path) as TextFileList ?? new TextFileList();
     } // if
 
