@@ -34,6 +34,7 @@ namespace DordeNo
 			// The InitializeComponent() call is required for Windows Forms designer support.
 			//
         	InitializeComponent();
+            TimerStart.Tick += new System.EventHandler(this.timerStart_Tick);
             // The designer turns off CreateSpeechCollectionAndExplanation, so the prompt uses the
             // collection passed in here.
             this.SpeechCol = SpeechCol;
