@@ -143,6 +143,8 @@ namespace DordeNo
 		public ArrayList GetRandomPath(int Länge)
 		{
 			ArrayList Pfade= null;
+			if (Länge > 1 && NumCols > 1 && (Länge < NumCols || Länge > NumRows * (NumCols - 1) + 1))
+				throw new ArgumentOutOfRangeException("Länge");
 			// Starts one path at column 0 of every row and retries from scratch if every path dies
 			// before reaching the length.
 			do { 																//Stelle einen Vorrat an möglichen Pfaden bis zur Länge Pfadlänge zu. Von diesem Vorrat werden immer wieder Pfade entnommen
