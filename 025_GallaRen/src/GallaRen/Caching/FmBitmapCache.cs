@@ -49,7 +49,12 @@ namespace GallaRen.Caching
                 // damit die Anzeige nicht bei jedem Zeichnvorgang konvertiert werden muss.
                 if (control != null)
                 {
-                    bmp = CsBitmapHelper.CreateCompatibleBitmap(control, bmp);
+                    Bitmap loaded = bmp;
+                    bmp = CsBitmapHelper.CreateCompatibleBitmap(control, loaded);
+                    if (!ReferenceEquals(bmp, loaded))
+                    {
+                        loaded.Dispose();
+                    }
                 }
                 
                 // "c:\bilder\apfel.png" is stored there and, with CreateAlias, also as "apfel";
