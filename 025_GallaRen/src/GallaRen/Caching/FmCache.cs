@@ -47,14 +47,17 @@ namespace GallaRen.Caching
         /// </summary>
         public void Clear(bool dispose)
         {
-            if (dispose)
+            lock (cacheSyncObject)
             {
-                DisposeObjects();
-            }
+                if (dispose)
+                {
+                    DisposeObjects();
+                }
 
-            cache.Clear();
-            cacheHistoryList.Clear();
-            isValueListUpToDate = false;
+                cache.Clear();
+                cacheHistoryList.Clear();
+                isValueListUpToDate = false;
+            }
         }
 
         private void DisposeObjects()
@@ -93,27 +96,33 @@ namespace GallaRen.Caching
         {
             // Returns the shared internal list, not a copy. Changes to it affect GetRandomValue
             // until the next rebuild.
-            if (!isValueListUpToDate)
+            lock (cacheSyncObject)
             {
-                this.valueList.Clear();
-                this.valueList.AddRange(this.cache.Values);
-                this.isValueListUpToDate = true;
-            }
+                if (!isValueListUpToDate)
+                {
+                    this.valueList.Clear();
+                    this.valueList.AddRange(this.cache.Values);
+                    this.isValueListUpToDate = true;
+                }
 
-            return this.valueList;
+                return this.valueList;
+            }
         }
 
         public TCachedType GetRandomValue()
         {
-            List<TCachedType> list = GetValueList();
-            // Returns null when the cache is empty.
-            if (list.Count == 0)
+            lock (cacheSyncObject)
             {
-                return default(TCachedType);
-            }
-            else
-            {
-                return list[LorroMex.Helper.FmRandom.Next(0, list.Count)];
+                List<TCachedType> list = GetValueList();
+                // Returns null when the cache is empty.
+                if (list.Count == 0)
+                {
+                    return default(TCachedType);
+                }
+                else
+                {
+                    return list[LorroMex.Helper.FmRandom.Next(0, list.Count)];
+                }
             }
         }
 
