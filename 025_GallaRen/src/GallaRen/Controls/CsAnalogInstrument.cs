@@ -294,7 +294,7 @@ namespace GallaRen.Controls
             {
                 // Example: angles 0..270 and values 0..100 give a step of 2.7, so a value of 50
                 // gives 135 degrees.
-                float angle = this.AnglePerValue * currentValue + minAngle;
+                float angle = this.AnglePerValue * (currentValue - minValue) + minAngle;
                 // Die Ausgabe "klemmen" ...
                 if (angle < minAngle)
                     angle = minAngle;
