@@ -148,8 +148,10 @@ namespace GallaRen.Controls
         {
             try
             {
-                Bitmap bitmap = new Bitmap(bmpFile);
-                return CreateCompatibleBitmap(ctrl, bitmap, scale);
+                using (Bitmap bitmap = new Bitmap(bmpFile))
+                {
+                    return CreateCompatibleBitmap(ctrl, bitmap, scale);
+                }
             }
             catch (Exception e)
             {
@@ -409,6 +411,10 @@ namespace GallaRen.Controls
             catch
             {
                 return false;
+            }
+            finally
+            {
+                img.Dispose();
             }
         }
 
