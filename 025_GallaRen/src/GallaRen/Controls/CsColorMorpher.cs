@@ -94,8 +94,9 @@ namespace GallaRen.Controls
             // The next interval counts from the end of the handler, so ticks do not pile up behind
             // a slow handler.
             timer.Stop();
+            var completed = Completed;
             changeHandler?.Invoke(CurrentColor);
-            if (!Completed)
+            if (!completed)
             {
                 timer.Start();
             }
