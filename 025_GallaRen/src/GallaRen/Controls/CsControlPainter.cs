@@ -129,6 +129,9 @@ namespace GallaRen.Controls {
         public static void PaintScaledText(Graphics g, Rectangle rect, string text, Font font, Color foreColor, ContentAlignment alignment) {
             Font scaledFont = AdjustFontToFitText( rect, text, font, false, true );
             PaintText( g, rect, text, scaledFont, foreColor, alignment );
+            if( scaledFont != font ) {
+                scaledFont.Dispose();
+            }
         }
 
         public static void PaintScaledText(Image img, string text, Font font, Color foreColor, ContentAlignment alignment, float borderInPercent) {
