@@ -125,20 +125,21 @@ namespace GallaRen.Controls
                 {
                     return Res;
                 }
-                for (int i = 0; i < tmpDataTable.Rows.Count; i++)
+                DataView tmpView = DataSource is DataView ? (DataView)DataSource : tmpDataTable.DefaultView;
+                for (int i = 0; i < tmpView.Count; i++)
                 {
                     if (IsSelected(i))
                     {
-                        // Grid row i is read through the table's DefaultView, so its sort and
+                        // Grid row i is read through the bound view, so its sort and
                         // filter decide which row is meant.
-                        Res.Add(tmpDataTable.DefaultView[i].Row);
+                        Res.Add(tmpView[i].Row);
                     }
                 }
                 // With nothing selected, the current row is returned alone. The bound check
                 // excludes the new-row position past the last row.
-                if (Res.Count == 0 && CurrentCell.RowNumber < tmpDataTable.Rows.Count)
+                if (Res.Count == 0 && CurrentCell.RowNumber < tmpView.Count)
                 {
-                    Res.Add(tmpDataTable.DefaultView[CurrentCell.RowNumber].Row);
+                    Res.Add(tmpView[CurrentCell.RowNumber].Row);
                 }
                 return Res;
             }
@@ -150,6 +151,7 @@ namespace GallaRen.Controls
         //**********************************************************
         protected override void OnLeave(EventArgs e)
         {
+            base.OnLeave(e);
             if (!HandleFocusEvents)
             {
                 return;
@@ -158,7 +160,12 @@ namespace GallaRen.Controls
         //**********************************************************
         protected override void OnLostFocus(EventArgs e)
         {
+            base.OnLostFocus(e);
             if (!HandleFocusEvents)
+            {
+                return;
+            }
+            if (DataSource == null || !(DataSource is DataTable || DataSource.GetType() == typeof(DataView)))
             {
                 return;
             }
