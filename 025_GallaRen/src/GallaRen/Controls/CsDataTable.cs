@@ -62,6 +62,8 @@ namespace GallaRen.Controls
 				StreamReader Reader = null;
                 // Files are read as UTF-16, the same encoding ExportToExcel writes.
                 FileIO.RepeatOnIoException(() => Reader = new StreamReader(FilePath, new UnicodeEncoding()));
+                try
+                {
 
                 while ((Line = Reader.ReadLine()) != null) 
                 {					
@@ -78,7 +80,14 @@ namespace GallaRen.Controls
 					}
 					Rows.Add(NewRow);
 				}
-                Reader.Close();
+                }
+                finally
+                {
+                    if (Reader != null)
+                    {
+                        Reader.Close();
+                    }
+                }
 				return true;
 			}
 			catch(System.Exception e) 
