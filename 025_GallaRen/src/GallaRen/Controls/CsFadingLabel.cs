@@ -48,9 +48,9 @@ namespace GallaRen.Controls
             }
             StartAlpha = 255;
             EndAlpha = 0;
-            // With the defaults, 1000 / 100 gives 10 ticks. FadeOutTime must be at least
-            // TimerInterval, or Steps is 0 and the tick divides by zero.
-            Steps = fadeOutTime / TimerInterval;
+            // With the defaults, 1000 / 100 gives 10 ticks. A FadeOutTime below
+            // TimerInterval still gives one tick.
+            Steps = Math.Max(1, fadeOutTime / TimerInterval);
             CurrentStep = 0;
             // This interval overrides the 50 ms set in InitializeComponent.
             timerFadeOut.Interval = TimerInterval;
