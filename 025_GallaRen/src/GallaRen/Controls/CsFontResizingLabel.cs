@@ -17,6 +17,7 @@ namespace GallaRen.Controls
         private bool allowWordBreak = true;
         private int borderInPercent;
         private bool transparencyOverOtherControls = false;
+        private Font ownedFont;
 
         /// <summary>
         /// Each setter updates the resizer and a local copy, and the getter reads the copy.
@@ -173,8 +174,13 @@ namespace GallaRen.Controls
             // Only the family name, size and style are carried over. This constructor measures the
             // size in points.
             Font = new Font(oldFont.FontFamily.Name, newSize, oldFont.Style);
-            // The old font is disposed only after Font points to the new one.
-            oldFont.Dispose();
+            // The old font is disposed only after Font points to the new one, and only if this
+            // method created it and it is not the base font.
+            if (oldFont == ownedFont && oldFont != baseFont)
+            {
+                oldFont.Dispose();
+            }
+            ownedFont = Font;
         }
 
         /// <summary>
