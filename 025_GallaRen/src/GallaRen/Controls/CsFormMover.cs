@@ -42,10 +42,11 @@ namespace GallaRen.Controls
 
         private void MoveForm_MouseDown(object sender, MouseEventArgs e)
         {
-            // Stored negated, so adding it to the screen mouse position gives the new form
-            // location. Example: a press at (10,5) with the mouse at screen (300,200) puts the
-            // form at (290,195).
-            savedMouseClickPoint = new Point(-e.X, -e.Y);
+            // Stored as the form location minus the screen press point, so adding it to the screen
+            // mouse position gives the new form location. Example: a press at (10,5) from the form
+            // corner with the mouse at screen (300,200) puts the form at (290,195).
+            var pressScreen = ((Control)sender).PointToScreen(e.Location);
+            savedMouseClickPoint = new Point(form.Location.X - pressScreen.X, form.Location.Y - pressScreen.Y);
             clickedFlag = true;
         }
 
