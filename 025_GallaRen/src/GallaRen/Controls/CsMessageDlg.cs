@@ -83,7 +83,7 @@ namespace GallaRen.Controls
 			this.buttonDetails.AllowKeyboadControl = true;
 			this.buttonDetails.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
 			this.buttonDetails.BackColor = System.Drawing.Color.Transparent;
-			this.buttonDetails.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+			this.buttonDetails.DialogResult = System.Windows.Forms.DialogResult.None;
 			this.buttonDetails.ImeMode = System.Windows.Forms.ImeMode.NoControl;
 			this.buttonDetails.Location = new System.Drawing.Point(4, 177);
 			this.buttonDetails.Name = "buttonDetails";
