@@ -295,7 +295,8 @@ namespace GallaRen.Controls
 
         public void UpdateLayout(List<Control> items)
         {
-            Visible = false;
+            bool wasVisible = Visible;
+            if (wasVisible) Visible = false;
 
             SetLayoutProperties(LayoutMode, items.Count);
 
@@ -317,7 +318,7 @@ namespace GallaRen.Controls
 
             ResumeLayout(true);
 
-            Visible = true;
+            if (wasVisible) Visible = true;
         }
 
         protected override void OnSizeChanged(EventArgs e)
