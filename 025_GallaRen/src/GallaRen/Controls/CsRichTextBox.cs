@@ -87,7 +87,7 @@ public class CsRichTextBox : RichTextBox
                 {
                 for (X = Pos; X < Input.Length; X++)
                     {
-                    if (X >= Result.Length || Input[X] == Result[X])
+                    if (X < Result.Length && Input[X] == Result[X])
                         Output += Input[X];
                     else
                         break;
@@ -119,12 +119,12 @@ public class CsRichTextBox : RichTextBox
     /// <param name="e">PrintPageEventArgs from PrintPage event</param>
     public static int PrintRtfText(string RtfText, PrintPageEventArgs e, ref int YOffset, int LastChar)
         {
-        // The hidden box only lays out the RTF. Print always starts at character 0 and returns the
+        // The hidden box only lays out the RTF. Print starts at character LastChar and returns the
         // index where the page filled, or -1.
         CsRichTextBox X = new CsRichTextBox();
         X.Visible = false;
         X.Rtf = RtfText;
-        int Result = X.Print(0, ref YOffset, e);
+        int Result = X.Print(LastChar, ref YOffset, e);
         X.Dispose();
         return Result;
         }
