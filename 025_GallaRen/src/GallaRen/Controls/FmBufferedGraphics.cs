@@ -13,6 +13,7 @@ namespace GallaRen.Controls
         private Graphics controlGraphics;
 
         private Control control;
+        private EventHandler resizeHandler;
 
         public Graphics Graphics => bufferedGraphics?.Graphics;
         private bool disposed = false;
@@ -25,8 +26,9 @@ namespace GallaRen.Controls
 
             Init();
             // Every resize reallocates the buffer to the new client size and loses its contents,
-            // so redraw before the next Render. This handler stays attached to the control.
-            control.Resize += (o, e) => Init();
+            // so redraw before the next Render. This handler stays attached to the control until Dispose.
+            resizeHandler = (o, e) => Init();
+            control.Resize += resizeHandler;
         }
 
         /// <summary>
@@ -57,6 +59,7 @@ namespace GallaRen.Controls
             {
                 if( disposing )
                 {
+                    control.Resize -= resizeHandler;
                     bufferedGraphics?.Dispose();
                     controlGraphics?.Dispose();
 
