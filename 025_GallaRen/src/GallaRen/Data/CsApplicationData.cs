@@ -136,12 +136,11 @@ namespace GallaRen.Data
 		{
 			get
 			{
-				// Counts on the standard user being one of the entries. If only real users exist,
-				// the count is one too low.
-				if (userCollection == null || userCollection.Count <= 1)
+				// The standard user is subtracted only when it is one of the entries.
+				if (userCollection == null || userCollection.Count == 0)
 					return 0;
 				else
-					return userCollection.Count - 1; // wegen Standard_User
+					return userCollection.Count - (GetTheStandardUserObject() != null ? 1 : 0); // wegen Standard_User
 			}
 		}
 		[XmlIgnore]
