@@ -178,6 +178,7 @@ namespace GallaRen.Data
 			int numLastSucc = this.playData.GetNumberOfLastLevelResults(userId, LastResult.Level, true);
 			int numLastFails = this.playData.GetNumberOfLastLevelResults(userId, LastResult.Level, false);
 			CsLevelParameter curLevel = GetLevelParameter(LastResult.Level);
+			if( curLevel == null ) return null;
 
 			if( LastResult.Successful && numLastSucc >= curLevel.AnzahlErfolgeBevorAufstieg ) 
 			{
