@@ -140,6 +140,23 @@ namespace LorroMex.Tests
         }
 
         [Fact]
+        public void WeeklyStatisticsAveragesTheResultsOfOneWeekInOnePoint()
+        {
+            CsUser user = AddUser("Erika");
+            CsApplicationDataIO.ChangeUser(user);
+            // Wednesday morning and Saturday afternoon of one week, which starts on Sunday
+            AddResult(EsGames.Wortpaare, user, 10, new DateTime(2026, 12, 2, 10, 0, 0));
+            AddResult(EsGames.Wortpaare, user, 30, new DateTime(2026, 12, 5, 14, 0, 0));
+
+            using (CsStatisticDlg dlg = new CsStatisticDlg(EsGames.Wortpaare, DateTime.Now, false))
+            {
+                ((ComboBox)Find(dlg, "comboBoxMode")).SelectedItem = CsStatisticMode.ModeDevelopmentWeekly;
+                var curve = dlg.Controls.OfType<CsChartControl>().First().Pane.CurveList[0];
+                Assert.Equal(new double[] { 20 }, Enumerable.Range(0, curve.Points.Count).Select(i => curve.Points[i].Y));
+            }
+        }
+
+        [Fact]
         public void HighscoreDialogListsTheResultsBestFirst()
         {
             CsUser user = AddUser("Erika");

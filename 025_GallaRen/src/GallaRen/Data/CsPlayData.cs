@@ -825,7 +825,7 @@ namespace GallaRen.Data
                 first = Date2;
                 second = Date1;
             }
-            TimeSpan diff = second - first;
+            TimeSpan diff = second.Date - first.Date;
             if (diff.TotalDays >= 7) { return false; }
 
             int daysToEndOfWeek;
@@ -1400,7 +1400,7 @@ namespace GallaRen.Data
             foreach (CsPlayTime Entry in this)
             {
                 DateTime Date = Entry.Date.Date;
-                if (Date >= StartDatum && Date <= EndeDatum && Entry.UserID == UserId)
+                if (Date >= StartDatum && Date < EndeDatum && Entry.UserID == UserId)
                 {
                     // One key per day at midnight; days without play have no key.
                     if (!retVal.ContainsKey(Date)) { retVal[Date] = TimeSpan.Zero; }
