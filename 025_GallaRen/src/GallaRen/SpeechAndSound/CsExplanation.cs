@@ -271,12 +271,13 @@ namespace GallaRen.SpeechAndSound
             int SaveSoundIndex = this.SoundIndex;
             this.SoundIndex++;
             while (this.SoundIndex < this.EventQueue.Count &&
+                   this.EventQueue[this.SoundIndex] != null &&
                    this.EventQueue[this.SoundIndex].GetType() != typeof (string) &&
                    this.EventQueue[this.SoundIndex].GetType() != typeof (int))
             {
                 this.SoundIndex++;
             }
-            if (this.SoundIndex >= this.EventQueue.Count)
+            if (this.SoundIndex >= this.EventQueue.Count || this.EventQueue[this.SoundIndex] == null)
             {
                 Stop();
                 return;
@@ -481,7 +482,19 @@ namespace GallaRen.SpeechAndSound
             CsExplanation This = (CsExplanation)state;
             // Runs on a thread-pool thread. The timer is disabled at once so it cannot fire again
             // before NextEvent arms it with the next duration.
-            This.NextEventTimer.Change(-1, 0);
+            System.Threading.Timer timer = This.NextEventTimer;
+            if (timer == null)
+            {
+                return;
+            }
+            try
+            {
+                timer.Change(-1, 0);
+            }
+            catch (ObjectDisposedException)
+            {
+                return;
+            }
             This.NextEvent_ThreadSafe();
         }
         // ******************************************************************
@@ -570,6 +583,10 @@ namespace GallaRen.SpeechAndSound
             {
                 if (disposing)
                 {
+                    if (this.NextEventTimer != null)
+                    {
+                        CsSoundQueue.SetWavePlayedCallback(null, null);
+                    }
                     Disposer.Dispose(this.Pointer);
                     Disposer.Dispose(this.NextEventTimer);
                     Disposer.Dispose(this.ImageDlg);
