@@ -195,7 +195,7 @@ namespace GallaRen.SpeechAndSound
                     }
                 case EsRestrictions.Jahreszeit_Winter:
                     {
-                        if (Now > CsCalendar.Winteranfang && Now < CsCalendar.Fruehlingsanfang)
+                        if (Now > CsCalendar.Winteranfang || Now < CsCalendar.Fruehlingsanfang)
                         {
                             return true;
                         }
