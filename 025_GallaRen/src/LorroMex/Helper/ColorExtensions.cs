@@ -85,9 +85,8 @@ namespace LorroMex.Helper
         /// <returns>Standardgrau</returns>
         public static Color ToGrayScale(this Color originalColor)
         {
-            // Color.Equals also compares the colour's name. Only the named Transparent colour is
-            // kept; every other colour becomes opaque gray.
-            if (originalColor.Equals(Color.Transparent))
+            // Every colour with alpha zero is kept; every other colour becomes opaque gray.
+            if (originalColor.A == 0)
                 return originalColor;
 
             // The luma weights sum to 1, so the result stays within 0 to 255. Example: pure red
