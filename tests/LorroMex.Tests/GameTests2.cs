@@ -62,8 +62,9 @@ namespace LorroMex.Tests
         }
 
         /// <summary>
-        /// A wrong beginning is refused, the tip unlocks when its timer fires, and the beginning
-        /// typed in lower case is accepted and ends the round with the solve time saved.
+        /// A wrong beginning, also one with two slips, is refused, the tip unlocks when its timer
+        /// fires, and the beginning typed in lower case is accepted and ends the round with the
+        /// solve time saved.
         /// </summary>
         [Fact]
         public void Wortanfang_WrongThenTolerantBeginning_SavesSolveTime()
@@ -79,6 +80,14 @@ namespace LorroMex.Tests
                 Assert.False(Field<CsStdButton>(form, "buttonTip").Enabled);
 
                 text.Text = "Qxz";
+                Handler(form, "buttonTest_Click");
+                Assert.True(text.Enabled);
+                Assert.Equal(before, Count(EsGames.Wortanfang));
+
+                // Two wrong letters, each followed by a right one, are more than the one slip allowed.
+                char[] twoSlips = list.Prefix.ToLower().ToCharArray();
+                twoSlips[0] = twoSlips[2] = 'x';
+                text.Text = new string(twoSlips);
                 Handler(form, "buttonTest_Click");
                 Assert.True(text.Enabled);
                 Assert.Equal(before, Count(EsGames.Wortanfang));

@@ -137,6 +137,7 @@ namespace LorroMex.Helper
 
             int i = 0;
             int j = 0;
+            bool differenceFound = false;
             while (j < str2.Length && i < str1.Length)
             {
                 if (str1[i] != str2[j])
@@ -144,13 +145,18 @@ namespace LorroMex.Helper
                     // Swapped neighbours: "ab" against "ba" step both indices past the pair.
                     if (IsEqual(str1, i, str2, j + 1) && IsEqual(str1, i + 1, str2, j))
                     {
+                        if (differenceFound)
+                            return false;
+                        differenceFound = true;
                         i++;
                         j++;
                     }
                     else if (acceptMissingCharacters && isOkLenght && IsEqual(str1, i + 1, str2, j))
                         i++;
-                    else if (!IsEqual(str1, i + 1, str2, j + 1))
+                    else if (differenceFound || !IsEqual(str1, i + 1, str2, j + 1))
                         return false;
+                    else
+                        differenceFound = true;
                 }
                 j++;
                 i++;
