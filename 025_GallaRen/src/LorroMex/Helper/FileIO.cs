@@ -214,7 +214,8 @@ namespace LorroMex.Helper
 
 			try
 			{
-				DeleteFile(Dest);
+				if (!string.Equals(Path.GetFullPath(Source), Path.GetFullPath(Dest), StringComparison.OrdinalIgnoreCase))
+					DeleteFile(Dest);
 
 				File.Move(Source, Dest);
 			}
