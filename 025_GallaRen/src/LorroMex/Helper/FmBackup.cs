@@ -33,6 +33,7 @@ namespace LorroMex.Helper
                 // minute targets the same file name.
                 string backupFilePath = CreateBackupFileName(filePath, backupDir, DateTime.Now);
                 FileIO.CopyFile(filePath, backupFilePath);
+                File.SetLastWriteTime(backupFilePath, DateTime.Now);
                 return true;
             }
             catch(Exception e)
