@@ -76,7 +76,7 @@ namespace LorroMex.Helper
 
             // ggf. voranstehendes Laufwerk entfernen
             if (directory.Length > 3 && directory[1] == ':')
-                directory = directory.Substring(2);
+                directory = directory.Substring(2).TrimStart(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
 
             List<DriveInfo> drives = GetDrives(driveType, true);
 
