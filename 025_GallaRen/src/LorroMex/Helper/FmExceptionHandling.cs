@@ -97,16 +97,16 @@ namespace LorroMex.Helper
                 // method are both reported.
                 if (e.InnerException != null)
                 {
-                    message += string.Format("Auslösende Funktion: {0} - {1}", e.InnerException.TargetSite.Module,
+                    message += string.Format("Auslösende Funktion: {0} - {1}", e.InnerException.TargetSite?.Module,
                                                                                 e.InnerException.TargetSite);
-                    message += string.Format("\nAuffangende Funktion: {0} - {1}", e.TargetSite.Module,
+                    message += string.Format("\nAuffangende Funktion: {0} - {1}", e.TargetSite?.Module,
                                                                                  e.TargetSite);
                 }
                 else
                 {
                     // TargetSite = The method that throws the current exception. Returns null if the 
                     // Exception has not been thrown so it has no stack frame
-                    message += string.Format("\n\nAuslösende und auffangende Funktion:: {0} - {1}", e.TargetSite.Module,
+                    message += string.Format("\n\nAuslösende und auffangende Funktion:: {0} - {1}", e.TargetSite?.Module,
                                                                                                  e.TargetSite);
                 }
 
