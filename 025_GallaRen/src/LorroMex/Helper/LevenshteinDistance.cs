@@ -67,9 +67,10 @@ namespace LorroMex.Helper
             // Wenn das erste Zeichen nicht gleich ist: verringere die Toleranz
             if (str1[0] != str2[0])
             {
-                // A differing first letter lowers both limits by one, but never below 1.
+                // A differing first letter lowers both limits by one, but never below 1. A
+                // transformed limit already below 1 stays as it is.
                 maxLevenshteinDistanz = Math.Max(maxLevenshteinDistanz - 1, 1);
-                maxTransformedLevenshteinDistanz = Math.Max(maxTransformedLevenshteinDistanz - 1, 1);
+                maxTransformedLevenshteinDistanz = Math.Min(maxTransformedLevenshteinDistanz, Math.Max(maxTransformedLevenshteinDistanz - 1, 1));
             }
 
             // Vergleiche unveränderte Strings
