@@ -108,14 +108,14 @@ namespace LorroMex.Helper
             float distance = LevenshteinDistance.Run(originalValue, stringToTest, maxDistance + 1);
 
             // Bei Strings die ungleich lang sind 0.1 draufaddieren
-            distance += (Math.Abs(stringToTestUnchanged.Length - originalValue.Length) * 0.1f);
+            distance += (Math.Abs(stringToTest.Length - originalValue.Length) * 0.1f);
 
             // Wenn die ersten oder letzten Buchstaben nicht übereinstimmen 0.1 draufaddieren
-            if (Char.ToUpper(stringToTestUnchanged[0]) != Char.ToUpper(originalValue[0]))
+            if (Char.ToUpper(stringToTest[0]) != Char.ToUpper(originalValue[0]))
                 distance += 0.1f;
             // Both strings need at least one character for the first-letter and last-letter
             // checks.
-            if (Char.ToUpper(stringToTestUnchanged[stringToTestUnchanged.Length - 1]) != Char.ToUpper(originalValue[originalValue.Length - 1]))
+            if (Char.ToUpper(stringToTest[stringToTest.Length - 1]) != Char.ToUpper(originalValue[originalValue.Length - 1]))
                 distance += 0.1f;
 
             // Als Sortierungsgrundlage die gewichtete Distanz verwenden
