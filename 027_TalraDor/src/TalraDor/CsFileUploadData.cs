@@ -196,7 +196,9 @@ namespace TalraDor
             });
             // Sized to the file when it is under 4096 bytes. An empty file gives a zero-length
             // buffer, so Read returns 0 and nothing is yielded.
-            var source = new byte[Math.Min(BufferLength, (int)fileStream.Length)];
+            try
+            {
+            var source = new byte[(int)Math.Min(BufferLength, fileStream.Length)];
 
             int bytesRead;
             while ((bytesRead = fileStream.Read(source, 0, source.Length)) != 0)
@@ -216,7 +218,11 @@ namespace TalraDor
                     yield return source;
                 }
             }
-            fileStream.Dispose();
+            }
+            finally
+            {
+                fileStream.Dispose();
+            }
         }
 
         /// <summary>
