@@ -18,7 +18,7 @@ namespace TalraDor
                 {
                     parameterString += "&";
                 }
-                parameterString += String.Format("{0}={1}", pos.Key, pos.Value);
+                parameterString += String.Format("{0}={1}", Uri.EscapeDataString(pos.Key), Uri.EscapeDataString(pos.Value ?? string.Empty));
                 firstParameter = false;
             }
             return parameterString;
