@@ -49,12 +49,7 @@ namespace GallaRen.Caching
                 // damit die Anzeige nicht bei jedem Zeichnvorgang konvertiert werden muss.
                 if (control != null)
                 {
-                    Bitmap loaded = bmp;
-                    bmp = CsBitmapHelper.CreateCompatibleBitmap(control, loaded);
-                    if (!ReferenceEquals(bmp, loaded))
-                    {
-                        loaded.Dispose();
-                    }
+                    bmp = CsBitmapHelper.CreateCompatibleBitmap(control, bmp, false, false, true);
                 }
                 
                 // "c:\bilder\apfel.png" is stored there and, with CreateAlias, also as "apfel";
