@@ -77,6 +77,13 @@ namespace LorroMex.Tests
             GallaRen.SpeechAndSound.CsSoundQueue.EnqueueWave(next);
             Assert.True(PumpUntil(() => !GallaRen.SpeechAndSound.CsSoundQueue.IsPlaying(), 5000));
             Assert.True(sw.ElapsedMilliseconds < 2000, "the long wave was played to its end: " + sw.ElapsedMilliseconds + " ms");
+
+            // A queued wave deleted before its turn is skipped; the queue does not stall.
+            string gone = SilentWav("gone.wav", 0.2);
+            GallaRen.SpeechAndSound.CsSoundQueue.EnqueueWave(SilentWav("first.wav", 0.3));
+            GallaRen.SpeechAndSound.CsSoundQueue.EnqueueWave(gone);
+            File.Delete(gone);
+            Assert.True(PumpUntil(() => !GallaRen.SpeechAndSound.CsSoundQueue.IsPlaying(), 5000), "the queue stalled at a deleted wave");
         }
 
         [Fact]

@@ -289,6 +289,13 @@ namespace GallaRen.SpeechAndSound
                 {
                     currentMode = ((CsWave)o).Mode;
                     CsSound.Play(soundQueueChannel, ((CsWave)o).Path, EsSoundPlayMode.Async);
+
+                    // Ein gelöschtes oder nicht ladbares Wave meldet kein Ende: gleich das nächste Element spielen
+                    if (soundQueueChannel.IsFinished())
+                    {
+                        PlayNextSound();
+                        return;
+                    }
                 }
 
                 // Es wird auch im SilenceMode isPlaying gesetzt, damit bei einem eventuellen
