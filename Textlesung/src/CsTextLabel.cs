@@ -71,7 +71,10 @@ public class CsTextLabel : Label {
           delegate { Reader=new StreamReader(FilePath, new UnicodeEncoding()); }
         ); // RepeatOnIoException
 
-        string s=Reader.ReadToEnd();
+        string s;
+        using(Reader) {
+          s=Reader.ReadToEnd();
+        } // using
 
         if(s!=null) {
           OutText="\n"+s;
@@ -185,7 +188,7 @@ public class CsTextLabel : Label {
     #region private Methoden
 
     private void PrepareText(string text, DrawEffect Effect) {
-      if(Effect==DrawEffect.None || Effect==DrawEffect.Mirror) {
+      if(Effect==DrawEffect.None || Effect==DrawEffect.Mirror || text==null) {
         Text=text;
         return;
       } // if
@@ -204,7 +207,7 @@ public class CsTextLabel : Label {
           } // if
         } // for
 
-        Text=new string(chArr);
+        Text=new string(chArr,0,j);
         return;
       } // if
 

@@ -119,9 +119,10 @@ namespace LorroMex.Tests
             try
             {
                 int before = Count(EsGames.Zitate);
+                var label = Field<DordeNo.Textlesung.CsTextLabel>(form, "labelText");
+                label.SetTextEffect(1);     // an effect before any text was read
                 Handler(form, "buttonStart_Click");
                 var texte = Field<DordeNo.Textlesung.TextFileList>(form, "Texte");
-                var label = Field<DordeNo.Textlesung.CsTextLabel>(form, "labelText");
                 Assert.True(texte.Table.Rows.Count >= 2);
                 if (texte.TextType == 1)
                 {
@@ -133,6 +134,10 @@ namespace LorroMex.Tests
                     Assert.Equal(DordeNo.Textlesung.DrawEffect.Backwards, label.SpecialDrawMode);
                     Assert.NotEqual(label.OutText, label.Text);
                 }
+                // The text file is closed after reading, and NoSpace leaves no NUL characters behind the text.
+                using (new FileStream(texte.TextFile, FileMode.Open, FileAccess.ReadWrite, FileShare.None)) { }
+                label.SpecialDrawMode = DordeNo.Textlesung.DrawEffect.NoSpace;
+                Assert.DoesNotContain("\0", label.Text);
 
                 System.Threading.Thread.Sleep(3200);
                 Handler(form, "buttonNormal_Click");
