@@ -30,10 +30,10 @@ namespace GallaRen.Security
         public static bool IsPasswordCorrect(string pwd, EsPasswordTypes allowedPasswords)
         {
             pwd = pwd.ToLower();
-            if (pwd == CsApplicationConfig.Data.Password.ToLower())
+            if (IsSet(EsPasswordTypes.Master, allowedPasswords) && pwd == CsApplicationConfig.Data.Password.ToLower())
                 return true;
 
-            if (CheckSuperuserPassword(pwd))
+            if (IsSet(EsPasswordTypes.Superuser, allowedPasswords) && CheckSuperuserPassword(pwd))
                 return true;
             return false;
         }
