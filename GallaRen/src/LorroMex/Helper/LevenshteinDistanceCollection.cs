@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 
 namespace LorroMex.Helper
@@ -111,11 +112,9 @@ namespace LorroMex.Helper
             distance += (Math.Abs(stringToTest.Length - originalValue.Length) * 0.1f);
 
             // Wenn die ersten oder letzten Buchstaben nicht übereinstimmen 0.1 draufaddieren
-            if (Char.ToUpper(stringToTest[0]) != Char.ToUpper(originalValue[0]))
+            if (Char.ToUpper(stringToTest.FirstOrDefault()) != Char.ToUpper(originalValue.FirstOrDefault()))
                 distance += 0.1f;
-            // Both strings need at least one character for the first-letter and last-letter
-            // checks.
-            if (Char.ToUpper(stringToTest[stringToTest.Length - 1]) != Char.ToUpper(originalValue[originalValue.Length - 1]))
+            if (Char.ToUpper(stringToTest.LastOrDefault()) != Char.ToUpper(originalValue.LastOrDefault()))
                 distance += 0.1f;
 
             // Als Sortierungsgrundlage die gewichtete Distanz verwenden
